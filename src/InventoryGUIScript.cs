@@ -1,0 +1,32 @@
+using System;
+
+using UnityEngine;
+
+using Object = UnityEngine.Object;
+
+[Serializable]
+public class InventoryGUIScript : MonoBehaviour
+{
+    public InventoryGUIScript()
+    {
+    }
+
+    /// <summary>
+    /// Pins the inventory icon to the right edge of the screen, e.g. a 64-pixel-wide inset on a
+    /// 1024 screen gets x = 960.
+    /// </summary>
+    public virtual void Start()
+    {
+        if (this.guiTexture != null)
+        {
+            var newX = Screen.width - this.guiTexture.pixelInset.width;
+            var inset = this.guiTexture.pixelInset;
+            inset.x = newX;
+            this.guiTexture.pixelInset = inset;
+        }
+    }
+
+    public virtual void Main()
+    {
+    }
+}

@@ -1,0 +1,31 @@
+using System;
+using UnityEngine;
+using UnityScript.Lang;
+
+[System.Serializable]
+public class TimeTriggerScript : MonoBehaviour
+{
+	public GameObject[] obj = new GameObject[2];
+	public string[] fn = new string[2];
+	public int runTime = 0;
+	private int startTime;
+	
+	public virtual void Start ()
+	{
+		// Truncated to whole seconds, so the elapsed time reads high and firing can come up to a
+		// second early.
+		startTime = (int) Time.time;
+	}
+	
+	public virtual void Update ()
+	{
+		if ((Time.time - startTime) >= runTime) {
+			// Each obj[i] gets the message named fn[i], so both arrays must be the same length.
+			for (int i = 0; i < obj.Length; i++) {
+				obj[i].SendMessageUpwards(fn[i]);
+			}
+			Destroy(gameObject);
+		}
+	}
+	
+}
