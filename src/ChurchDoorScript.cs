@@ -17,7 +17,7 @@ public class ChurchDoorScript : MonoBehaviour {
 		return;
 	}
 	
-	void SubtractRose() {
+	public void SubtractRose() {
 		roses -= 1;
 		if(roses <= 0) {
 			// Roses at zero or below remove the door, and any later SubtractRose finds no object.
