@@ -38,11 +38,13 @@ public static class Scenes
 		player.transform.position = feet + new Vector3(0f, 1f, 0f);
 		player.AddComponent<CharacterController>();
 		player.AddComponent<FPSWalker>();
+		player.AddComponent<MouseLook>();
 		player.AddComponent<AudioSource>();
 
 		var camera = new GameObject("Main Camera");
 		camera.transform.parent = player.transform;
 		camera.transform.localPosition = new Vector3(0f, 0.8f, 0f);
+		camera.AddComponent<MouseLook>().axes = MouseLook.RotationAxes.MouseY;
 		camera.AddComponent<SoundScript>();
 		camera.AddComponent<AudioSource>();
 

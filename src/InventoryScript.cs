@@ -426,6 +426,11 @@ public class InventoryScript : MonoBehaviour
 
             this.SetRitualGraphic();
         }
+
+        if (Input.GetButtonDown("Perform Ritual"))
+        {
+            this.PerformRitual();
+        }
     }
 
     public virtual void OnGUI()
