@@ -127,6 +127,7 @@ public class InventoryScript : MonoBehaviour
         this.inventory.push("taker");
         this.inventoryIndex = 0;
         this.inventorySize = 1;
+        this.SetInventoryGraphic();
     }
 
     public virtual void LoadAll()
@@ -144,6 +145,7 @@ public class InventoryScript : MonoBehaviour
         // Wipes every saved key, not only the inventory, before the state is reset.
         PlayerPrefs.DeleteAll();
         this.InitializeInventory();
+        this.LoadAll();
     }
 
     public virtual void OnDestroy()
