@@ -139,7 +139,10 @@ namespace UnityEngine
 			if (!obj) return;
 			if (obj is GameObject go) {
 				foreach (Transform child in go.transform.children.ToList()) DestroyNow(child.gameObject);
-				foreach (Component c in go.components.ToList()) if (c is MonoBehaviour) DestroyNow(c);
+				// Every behaviour's OnDestroy runs while its siblings are still on the object, as in Unity.
+				List<MonoBehaviour> own = go.components.OfType<MonoBehaviour>().Where(b => !b.destroyed).ToList();
+				foreach (MonoBehaviour b in own) if (b.awoken) Call(b, "OnDestroy");
+				foreach (MonoBehaviour b in own) { b.destroyed = true; go.components.Remove(b); }
 				go.destroyed = true;
 				go.SetInScene(false);
 				if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
