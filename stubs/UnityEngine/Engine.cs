@@ -159,7 +159,10 @@ namespace UnityEngine
 		internal static Type FindType(string name)
 		{
 			if (typesByName.TryGetValue(name, out Type known)) return known;
+			string engine = typeof(Component).Assembly.GetName().Name;
 			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies()) {
+				// Components live in this assembly or in those built against it; scanning every loaded assembly takes seconds.
+				if (a != typeof(Component).Assembly && !a.GetReferencedAssemblies().Any(r => r.Name == engine)) continue;
 				Type t;
 				try { t = a.GetTypes().FirstOrDefault(x => x.Name == name && typeof(Component).IsAssignableFrom(x)); }
 				catch (ReflectionTypeLoadException) { continue; }
