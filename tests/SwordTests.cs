@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -22,5 +23,34 @@ public class SwordTests : SceneTest
 		Run(0.2f);
 		Assert.False(enemy);
 		Assert.Null(GameObject.Find("SwordPrefab(Clone)"));
+	}
+
+	// J14: the "e" key makes OldItemScript spawn its item, at most once per reload time.
+	[Fact]
+	public void OldItemSpawnsItsItemOncePerReload()
+	{
+		Build(() => {
+			Scenes.Player(Vector3.zero);
+			var old = GameObject.Find("SwordHand").AddComponent<OldItemScript>();
+			old.item = Scenes.Probe("Bomb", typeof(DestroyOnTakeScript), Vector3.one).rigidbody;
+			return null;
+		});
+		Engine.Step(0.02f);
+		PressE();
+		PressE();
+		Assert.Equal(1, Bombs());
+		Run(0.5f);
+		PressE();
+		Assert.Equal(2, Bombs());
+	}
+
+	static int Bombs() { return GameObject.FindGameObjectsWithTag("Untagged").Count(g => g.name == "Bomb(Clone)"); }
+
+	static void PressE()
+	{
+		Input.SetKey("e", true);
+		Engine.Step(0.02f);
+		Input.SetKey("e", false);
+		Engine.Step(0.02f);
 	}
 }
