@@ -53,7 +53,9 @@ public static class Scenes
 		hand.transform.localPosition = new Vector3(-1.5f, -2.5f, 1f);
 		var inventory = hand.AddComponent<InventoryScript>();
 		inventory.taker = Probe("TakerPrefab", typeof(TakerScript), new Vector3(0.5f, 0.5f, 1.5f)).rigidbody;
-		inventory.acter = Probe("ActionPrefab", typeof(ActionScript), new Vector3(0.5f, 0.5f, 1.5f)).rigidbody;
+		GameObject acter = Probe("ActionPrefab", typeof(ActionScript), new Vector3(0.5f, 0.5f, 1.5f));
+		acter.AddComponent<AudioSource>();
+		inventory.acter = acter.rigidbody;
 		hand.AddComponent<AttackScript>().weapon = Probe("SwordPrefab", typeof(SwordScript), new Vector3(0.5f, 0.5f, 1.5f)).rigidbody;
 		return player;
 	}

@@ -19,12 +19,10 @@ public class InventoryTests : SceneTest
 	}
 
 	// The Player on a floor, the HUD textures the inventory writes to and the fader a sword pickup starts.
-	// The action prefab gets the AudioSource its rifle click plays on.
 	static void Hud()
 	{
 		Scenes.Floor(new Vector3(0f, -0.5f, 0f), new Vector3(80f, 1f, 80f));
 		var inv = Scenes.Player(Vector3.zero).transform.Find("Main Camera/SwordHand").GetComponent<InventoryScript>();
-		inv.acter.gameObject.AddComponent<AudioSource>();
 		inv.inventoryGraphic = Gui("InventoryGraphic");
 		inv.inventoryGraphic.gameObject.AddComponent<InventoryGUIScript>();
 		inv.ritualGraphic = Gui("RitualGraphic");
