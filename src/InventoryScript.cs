@@ -144,6 +144,7 @@ public class InventoryScript : MonoBehaviour
         // Wipes every saved key, not only the inventory, before the state is reset.
         PlayerPrefs.DeleteAll();
         this.InitializeInventory();
+        this.LoadAll();
     }
 
     public virtual void OnDestroy()
