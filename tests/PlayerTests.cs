@@ -81,6 +81,7 @@ public class PlayerTests : SceneTest
 		Assert.Equal(-9f, p.position.y, 3);
 		Run(10f);
 		Assert.InRange(p.position.y, -0.4f, 0.4f);
+		Assert.Equal(3f, w.speed);
 		Hold("Vertical", 1f, 2f);
 		Assert.Equal(4.5f, p.position.z, 3);
 		Input.SetButton("Jump", true);
@@ -336,5 +337,67 @@ public class PlayerTests : SceneTest
 		Input.SetKey(KeyCode.N, true);
 		Run(0.1f);
 		Assert.False(Walker().GetFrozen());
+	}
+
+	// Damage rules: invincible ignores; stone multiplies by 100, ice does not; heavy halves.
+	[Fact]
+	public void DamageIsScaledByInvincibleHeavyAndStone()
+	{
+		FPSWalker w = OnFloor();
+		w.invincible = true;
+		w.ApplyPlayerDamage(10f);
+		w.invincible = false;
+		w.Stoneskin();
+		w.TurnToIce(0.5f);
+		w.ApplyPlayerDamage(10f);
+		Assert.Equal(95f, w.GetHealth());
+		Run(0.6f);
+		Assert.False(w.GetFrozen());
+		w.TurnToStone();
+		w.ApplyPlayerDamage(10f);
+		Assert.Equal(-405f, w.GetHealth());
+	}
+
+	// Hazards by name: a DoorTile sinks under the player and removes Tiledoor; a NightmareTile shows its picture and sound.
+	[Fact]
+	public void TilesReactToThePlayer()
+	{
+		var nightmare = Build(() => {
+			Box("DoorTile", new Vector3(0f, -0.5f, 0f), new Vector3(2f, 1f, 2f)).AddComponent<TileScript>();
+			new GameObject("Tiledoor").AddComponent<DestroyTileScript>();
+			Scenes.Floor(new Vector3(0f, -2f, 0f), new Vector3(20f, 1f, 20f));
+			Scenes.Player(Vector3.zero);
+			var n = Box("NightmareTile", new Vector3(0f, 0f, 3f), new Vector3(2f, 4f, 1f)).AddComponent<NightmareTileScript>();
+			for (int i = 0; i < 5; i++) n.nightmares[i] = new Texture2D();
+			for (int i = 0; i < 4; i++) n.sounds[i] = new AudioClip("scream", 1f);
+			return n.gameObject;
+		}).GetComponent<NightmareTileScript>();
+		Run(0.5f);
+		Assert.Null(GameObject.Find("Tiledoor"));
+		Assert.Equal(0.01f, Walker().transform.position.y, 3);
+		Hold("Vertical", 1f, 0.5f);
+		Assert.Contains(GUI.drawn[0].texture, nightmare.nightmares);
+		Assert.True(Walker().audio.isPlaying);
+	}
+
+	// On SpaceStation a held Jump jumps once; each jump needs a fresh press.
+	[Fact]
+	public void SpaceStationJumpNeedsFreshPress()
+	{
+		Engine.AddLevel("SpaceStation", () => {
+			Scenes.Floor(new Vector3(0f, -0.5f, 0f), new Vector3(20f, 1f, 20f));
+			Scenes.Player(Vector3.zero);
+		});
+		Application.LoadLevel("SpaceStation");
+		Run(0.1f);
+		Transform p = Walker().transform;
+		Input.SetButton("Jump", true);
+		Run(1.2f);
+		Assert.Equal(1f, p.position.y, 3);
+		Input.SetButton("Jump", false);
+		Engine.Step(0.02f);
+		Press("Jump");
+		Run(0.1f);
+		Assert.True(p.position.y > 1.5f);
 	}
 }
