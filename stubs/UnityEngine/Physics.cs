@@ -80,6 +80,7 @@ namespace UnityEngine
 		{
 			var hits = new List<(Collider, int, float)>();
 			Vector3 before = transform.position;
+			Physics.Depenetrate(this);
 			Physics.Sweep(this, motion, hits);
 			collisionFlags = CollisionFlags.None;
 			foreach (var (other, axis, sign) in hits)
@@ -226,6 +227,29 @@ namespace UnityEngine
 			for (int i = 0; i < 3; i++)
 				if (i != skipAxis && Mathf.Abs(a.center[i] - b.center[i]) >= a.extents[i] + b.extents[i] + slack) return false;
 			return true;
+		}
+
+		/// <summary>
+		/// Pushes a controller that a script moved a little into solid colliders (no deeper than its
+		/// stepOffset) back out along the shallowest axis, as Unity's controller does.
+		/// </summary>
+		internal static void Depenetrate(CharacterController self)
+		{
+			foreach (Collider c in Colliders().Where(c => !c.isTrigger && c.gameObject != self.gameObject && !ignored.Contains((self, c)))) {
+				Bounds me = self.bounds, b = c.bounds;
+				if (!Overlap(me, b, -Eps)) continue;
+				int axis = 0;
+				float push = Mathf.Infinity;
+				for (int i = 0; i < 3; i++) {
+					float up = b.max[i] - me.min[i], down = me.max[i] - b.min[i];
+					float d = up < down ? up : -down;
+					if (Mathf.Abs(d) < Mathf.Abs(push)) { axis = i; push = d; }
+				}
+				if (Mathf.Abs(push) > self.stepOffset) continue;
+				Vector3 step = Vector3.zero;
+				step[axis] = push;
+				self.transform.position += step;
+			}
 		}
 
 		/// <summary>Moves self's object by motion, axis by axis (y first), stopping at solid colliders; adds each collider stopped at.</summary>
