@@ -156,17 +156,19 @@ public class EnemyTests2 : SceneTest
 			new GameObject("BarrierR");
 			bridge = Foe("Bridge", Vector3.zero, Vector3.zero, typeof(Renderer), typeof(AppearScript));
 			q = Foe("Quigley", new Vector3(0f, 1f, 12f), new Vector3(1f, 2f, 1f), typeof(Rigidbody), typeof(QuigleyScript));
+			q.GetComponent<QuigleyScript>().speed = 2f;
+			q.GetComponent<QuigleyScript>().attackSpeed = 6f;
 		});
-		Run(1f);
+		Run(0.3f);
 		Assert.Equal(12f, q.transform.position.z);
 		q.SendMessage("Signal");
 		Run(0.1f);
 		Assert.Null(GameObject.Find("BarrierL"));
 		Assert.Null(GameObject.Find("BarrierR"));
-		Assert.Equal(1f, q.rigidbody.velocity.magnitude, 3);
-		Run(2.5f);
-		Assert.Equal(3f, q.rigidbody.velocity.magnitude, 3);
-		Run(3f);
+		Assert.Equal(2f, q.rigidbody.velocity.magnitude, 3);
+		Run(1.2f);
+		Assert.Equal(6f, q.rigidbody.velocity.magnitude, 3);
+		Run(1.6f);
 		Assert.Equal(90f, Walker.healthPoints);
 		Assert.False(bridge.renderer.enabled);
 		q.SendMessage("Deaden");
@@ -215,17 +217,17 @@ public class EnemyTests2 : SceneTest
 			Level();
 			new GameObject("ActualWater").transform.position = new Vector3(0f, 0f, 30f);
 			new GameObject("WhiteTree").transform.position = new Vector3(0f, 0f, -60f);
-			section = Foe("BridgeSection", new Vector3(0f, 1.5f, 8f), new Vector3(4f, 3f, 0.5f));
-			m = Foe("SeaMonster", new Vector3(0f, 1.5f, 20f), Vector3.one, typeof(Rigidbody), typeof(AudioSource), typeof(SeaMonsterScript));
+			section = Foe("BridgeSection", new Vector3(0f, 1.5f, 5f), new Vector3(4f, 3f, 0.5f));
+			m = Foe("SeaMonster", new Vector3(0f, 1.5f, 12f), Vector3.one, typeof(Rigidbody), typeof(AudioSource), typeof(SeaMonsterScript));
 			m.rigidbody.useGravity = false;
 			m.GetComponent<SeaMonsterScript>().roarSound = roar;
 		});
-		Run(1.5f);
+		Run(1.8f);
 		Assert.True(m.transform.position.y > 2.3f && m.audio.isPlaying && m.audio.clip == roar);
-		Run(3.1f);
+		Run(0.8f);
 		Assert.NotNull(section.rigidbody);
 		Assert.True(section.transform.position.y > 3f);
-		Run(2f);
+		Run(1.6f);
 		Assert.Equal(75f, Walker.healthPoints);
 		Teleport(0f, -55f);
 		Run(0.04f);
@@ -237,7 +239,7 @@ public class EnemyTests2 : SceneTest
 	public void SnakeChasesGlidesPastAndHoldsInTimeStop()
 	{
 		GameObject s = null;
-		Engine.Build(() => { Level(); s = Foe("Snake", new Vector3(0f, 0.5f, 12f), Vector3.one, typeof(Rigidbody), typeof(SnakeScript)); });
+		Engine.Build(() => { Level(); s = Foe("Snake", new Vector3(0f, 0.5f, 8f), Vector3.one, typeof(Rigidbody), typeof(SnakeScript)); });
 		Run(0.2f);
 		Assert.Equal(-6f, s.rigidbody.velocity.z, 3);
 		while (s.transform.position.z > 4f) Engine.Step(0.02f);
@@ -262,16 +264,16 @@ public class EnemyTests2 : SceneTest
 		GameObject t = null, blind = null;
 		Engine.Build(() => {
 			Level();
-			t = Foe("Teeth", new Vector3(0f, 1f, 8f), new Vector3(2f, 2f, 1f), typeof(TeethScript));
+			t = Foe("Teeth", new Vector3(0f, 1f, 5f), new Vector3(2f, 2f, 1f), typeof(TeethScript));
 			t.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
-			t.GetComponent<TeethScript>().maxDistance = 10f;
+			t.GetComponent<TeethScript>().maxDistance = 6f;
 			blind = Foe("Teeth", new Vector3(5f, 1f, 8f), new Vector3(2f, 2f, 1f), typeof(TeethScript));
 		});
-		Run(1.5f);
+		Run(1f);
 		Assert.Equal(90f, Walker.healthPoints);
 		Assert.True(GameObject.Find("Player").transform.position.z < -1f);
-		Run(2.5f);
-		Assert.Equal(8f, t.transform.position.z, 0);
+		Run(1.2f);
+		Assert.Equal(5f, t.transform.position.z, 0);
 		Assert.Null(t.rigidbody);
 		Assert.Equal(8f, blind.transform.position.z);
 	}
@@ -306,12 +308,12 @@ public class EnemyTests2 : SceneTest
 		GameObject t = null;
 		Engine.Build(() => {
 			Level();
-			t = Foe("Tyrannosaur", new Vector3(0f, 1f, 15f), new Vector3(2f, 2f, 2f), typeof(Rigidbody), typeof(TyrannosaurScript));
+			t = Foe("Tyrannosaur", new Vector3(0f, 1f, 8f), new Vector3(2f, 2f, 2f), typeof(Rigidbody), typeof(TyrannosaurScript));
 			t.GetComponent<TyrannosaurScript>().maxDistance = 20f;
 		});
 		Run(0.1f);
 		Assert.Equal(-3f, t.rigidbody.velocity.z, 3);
-		Run(5f);
+		Run(2.5f);
 		Assert.Equal(75f, Walker.healthPoints);
 		Teleport(0f, -60f);
 		Run(0.04f);
@@ -326,7 +328,7 @@ public class EnemyTests2 : SceneTest
 		Engine.Build(() => {
 			Level();
 			foreach (float x in new[] { 0f, 10f }) {
-				var ufo = Foe("UFO", new Vector3(x, 4f + x / 10f, 20f), Vector3.one, typeof(Rigidbody), typeof(UFOScript)).GetComponent<UFOScript>();
+				var ufo = Foe("UFO", new Vector3(x, 4f + x / 10f, 12f), Vector3.one, typeof(Rigidbody), typeof(UFOScript)).GetComponent<UFOScript>();
 				ufo.rigidbody.useGravity = false;
 				ufo.projectile = Shot(x == 0f ? "Laser" : "Laser2");
 				ufo.shootTime = 1f;
@@ -338,7 +340,7 @@ public class EnemyTests2 : SceneTest
 		Run(0.1f);
 		Assert.Equal(-3f, u.rigidbody.velocity.z, 3);
 		Assert.Equal(-1f, follower.rigidbody.velocity.y);
-		Run(6f);
+		Run(3.2f);
 		Assert.Equal(0f, u.rigidbody.velocity.magnitude);
 		Assert.Equal(4f, u.transform.position.y);
 		Assert.True(Count("Laser") >= 6 && Count("Laser") % 3 == 0);
@@ -357,15 +359,15 @@ public class EnemyTests2 : SceneTest
 			Level();
 			Terrain.activeTerrain = new GameObject("Terrain").AddComponent<Terrain>();
 			Terrain.activeTerrain.terrainData = new TerrainData();
-			foreach (float z in new[] { 5f, 60f }) {
+			foreach (float z in new[] { 4f, 60f }) {
 				GameObject e = Foe("Wanderer", new Vector3(0f, 1f, z), Vector3.zero, typeof(CharacterController), typeof(WanderAIScript));
 				e.GetComponent<WanderAIScript>().maxDistance = 10f;
 				if (z < 10f) w = e; else far = e;
 			}
 		});
-		Run(2f);
+		Run(1.2f);
 		Assert.True(Walker.healthPoints < 100f);
-		Assert.True(Vector3.Distance(far.transform.position, new Vector3(0f, 1f, 60f)) < 2.1f);
+		Assert.True(Vector3.Distance(far.transform.position, new Vector3(0f, 1f, 60f)) < 1.3f);
 		Press("Attack");
 		Run(0.04f);
 		Assert.False(w);
@@ -392,21 +394,21 @@ public class EnemyTests2 : SceneTest
 			worm.bossMusic = music;
 			worm.projectile = Shot("Spit");
 			worm.hitPoints = 200f;
-			worm.speed = 2f;
+			worm.speed = 4f;
 			worm.jumpSpeed = 2f;
-			worm.lungeTime = 1.5f;
+			worm.lungeTime = 1.2f;
 			worm.shootTime = 0.4f;
 			worm.attackFlashTime = 0.5f;
 			for (int i = 0; i < 9; i++) {
-				GameObject s = Foe("WormSegment", new Vector3(0f, 1f, 6f + 4f * i), Vector3.one, typeof(Rigidbody), typeof(WormSegmentScript));
+				GameObject s = Foe("WormSegment", new Vector3(0f, 1f, 5f + 4f * i), Vector3.one, typeof(Rigidbody), typeof(WormSegmentScript));
 				s.rigidbody.useGravity = false;
 				s.GetComponent<WormSegmentScript>().followObject = i == 0 ? w : worm.segments[i - 1];
 				worm.segments[i] = s;
 			}
 		});
-		Run(1f);
+		Run(0.5f);
 		Assert.True(worm.audio.isPlaying && worm.audio.clip == music);
-		Assert.Equal(2, Count("Spit"));
+		Assert.Equal(1, Count("Spit"));
 		Assert.InRange(worm.segments[0].transform.position.z - worm.transform.position.z, 2.8f, 3.2f);
 		Press("Attack");
 		Run(0.1f);
@@ -418,7 +420,7 @@ public class EnemyTests2 : SceneTest
 			Run(0.04f);
 			Assert.Equal(200f - 100f * hit, worm.hitPoints);
 		}
-		Assert.Equal(2.4f, worm.speed, 3);
+		Assert.Equal(4.4f, worm.speed, 3);
 		Assert.False(worm);
 		Assert.True(head.renderer.enabled && head.collider.enabled);
 		Assert.Null(GameObject.Find("LighthouseDoor"));
