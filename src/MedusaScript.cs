@@ -103,7 +103,7 @@ public class MedusaScript : MonoBehaviour {
 						billboard.renderer.isVisible)
                 {
 					GameObject temp3 = GameObject.Find("SwordHand");
-					if (temp3 != null && (temp3.GetComponent<InventoryScript>().GetCurrentInventoryItem() == "mirror"))
+					if (temp3 != null && ((string)temp3.GetComponent<InventoryScript>().GetCurrentInventoryItem() == "mirror"))
 						ApplyDamage(9999);
 					else
 					{
