@@ -155,6 +155,7 @@ public class BossTests : SceneTest
 		float close = Distance(boss);
 		Run(0.2f);
 		Assert.True(Distance(boss) > close + 0.5f);
+		Assert.False(Player.GetComponent<FPSWalker>().GetFrozen());
 		Until(() => Distance(boss) < 3f);
 		Press("Attack");
 		Run(0.5f);
