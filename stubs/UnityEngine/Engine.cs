@@ -156,6 +156,8 @@ namespace UnityEngine
 		internal static Type FindType(string name)
 		{
 			if (typesByName.TryGetValue(name, out Type known)) return known;
+			Type own = typeof(Component).Assembly.GetType("UnityEngine." + name);
+			if (own != null && typeof(Component).IsAssignableFrom(own)) return typesByName[name] = own;
 			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies()) {
 				Type t;
 				try { t = a.GetTypes().FirstOrDefault(x => x.Name == name && typeof(Component).IsAssignableFrom(x)); }

@@ -90,7 +90,7 @@ namespace UnityEngine
 				Vector3 normal = Vector3.zero;
 				normal[axis] = -sign;
 				var hit = new ControllerColliderHit {
-					controller = this, collider = other, point = other.ClosestPointOnBounds(transform.position),
+					controller = this, collider = other, point = other.ClosestPointOnBounds(bounds.center),
 					normal = normal, moveDirection = motion.normalized, moveLength = motion.magnitude
 				};
 				gameObject.SendMessage("OnControllerColliderHit", hit, SendMessageOptions.DontRequireReceiver);
