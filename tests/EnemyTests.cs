@@ -7,13 +7,13 @@ using Xunit;
 public class EnemyTests : SceneTest
 {
 	// An enemy facing the player at the origin (yaw 180 from +z): a floating box body, or with
-	// walker set a CharacterController whose pivot sits half a unit above its feet.
+	// walker set a CharacterController.
 	static GameObject Mob(string name, Vector3 at, Type script, bool walker = false, float yaw = 180f)
 	{
 		var o = new GameObject(name);
 		o.transform.position = at;
 		o.transform.rotation = Quaternion.Euler(0f, yaw, 0f);
-		if (walker) o.AddComponent<CharacterController>().center = new Vector3(0f, 0.5f, 0f);
+		if (walker) o.AddComponent<CharacterController>();
 		else {
 			o.AddComponent<BoxCollider>();
 			o.AddComponent<Rigidbody>().useGravity = false;
@@ -63,25 +63,42 @@ public class EnemyTests : SceneTest
 	[Fact]
 	public void AlienShootsBacksOffAndDiesToSword()
 	{
-		GameObject alien = Stage(() => Mob("Alien", new Vector3(0f, 0.5f, 8f), typeof(AlienScript), true));
+		GameObject alien = Stage(() => Mob("Alien", new Vector3(0f, 1f, 8f), typeof(AlienScript), true));
 		var ai = alien.GetComponent<AlienScript>();
 		ai.projectile = Shot();
 		ai.shootTime = 0.2f;
 		Run(1f);
 		Assert.Equal(90f, Player.GetHealth());
-		Assert.Equal(7.98f, alien.transform.position.z, 3);
-		alien.transform.position = new Vector3(0f, 0.5f, 1.6f);
+		Assert.True(alien.transform.position == new Vector3(0f, 1f, 7.98f));
+		alien.transform.position = new Vector3(0f, 1f, 1.6f);
 		Press("Attack");
 		Assert.True(alien.transform.position.z > 1.6f);
 		Run(0.1f);
 		Assert.False(alien);
 	}
 
+	// J34 rule: an alien that has not seen the player, its pivot at its feet, turns round at a wall
+	// but not at the floor it walks on.
+	[Fact]
+	public void AlienTurnsAtWall()
+	{
+		GameObject alien = Stage(() => {
+			Scenes.Floor(new Vector3(30f, 1.5f, -10f), new Vector3(4f, 3f, 1f), "Wall");
+			GameObject a = Mob("Alien", new Vector3(30f, 0f, -5f), typeof(AlienScript), true);
+			a.GetComponent<CharacterController>().center = Vector3.up;
+			return a;
+		});
+		Run(5f);
+		Assert.True(alien.transform.forward.z > 0.99f);
+		Assert.Equal(0f, alien.transform.position.y);
+		Assert.True(alien.transform.position.z > -8.5f);
+	}
+
 	// J35: the skeleton chases and hits the player; the sword kills it, its body rises again as a Legion.
 	[Fact]
 	public void SkeletonChasesDiesAndResurrects()
 	{
-		GameObject skeleton = Stage(() => Mob("Skeleton", new Vector3(0f, 0.5f, 4f), typeof(BasicAIScript), true));
+		GameObject skeleton = Stage(() => Mob("Skeleton", new Vector3(0f, 1f, 4f), typeof(BasicAIScript), true));
 		var ai = skeleton.GetComponent<BasicAIScript>();
 		GameObject body = Engine.MakePrefab("SkeletonBody");
 		var rise = body.AddComponent<ResurrectSkeletonScript>();
@@ -116,13 +133,13 @@ public class EnemyTests : SceneTest
 	{
 		GameObject pitted = null;
 		GameObject charger = Stage(() => {
-			Scenes.Floor(new Vector3(20f, 0f, 0f), new Vector3(4f, 1f, 4f), "BottomlessPit");
+			Scenes.Floor(new Vector3(20f, -0.5f, 0f), new Vector3(4f, 1f, 4f), "BottomlessPit");
 			pitted = Mob("Charger", new Vector3(20f, 1f, 0f), typeof(ChargeAIScript), true);
-			return Mob("Charger", new Vector3(3f, 0.5f, 6f), typeof(ChargeAIScript), true, 0f);
+			return Mob("Charger", new Vector3(3f, 1f, 6f), typeof(ChargeAIScript), true, 0f);
 		});
 		charger.GetComponent<ChargeAIScript>().chargeTime = 0.5f;
 		Run(0.4f);
-		Assert.Equal(new Vector3(3f, 0.5f, 6f), charger.transform.position);
+		Assert.Equal(new Vector3(3f, 1f, 6f), charger.transform.position);
 		Assert.True(Vector3.Angle(charger.transform.forward, new Vector3(-3f, 0f, -6f)) < 1f);
 		Assert.False(pitted);
 		Run(3f);
@@ -300,7 +317,7 @@ public class EnemyTests : SceneTest
 			Mob("Wheel", new Vector3(10f, 5f, 10f), typeof(WheelScript));
 			var rock = Mob("Rock", new Vector3(-10f, 5f, 10f), typeof(UnusedRockingScript), false, 0f).GetComponent<UnusedRockingScript>();
 			rock.rockTime = 0.1f;
-			Mob("Wanderer", new Vector3(0f, 0.5f, 20f), typeof(WanderAINoAttackScript), true);
+			Mob("Wanderer", new Vector3(0f, 1f, 20f), typeof(WanderAINoAttackScript), true);
 			var f = Mob("Fish", new Vector3(0f, 5f, 10f), typeof(FishScript));
 			f.GetComponent<FishScript>().wanderTime = 0.5f;
 			return f;
@@ -316,8 +333,8 @@ public class EnemyTests : SceneTest
 		Vector3 rocked = GameObject.Find("Rock").transform.eulerAngles;
 		Assert.True(rocked.z != 0f && rocked.x == 0f && rocked.y == 0f, rocked.ToString());
 		Transform wanderer = GameObject.Find("Wanderer").transform;
-		Assert.Equal(0.5f, wanderer.position.y);
-		Assert.True(Vector3.Distance(wanderer.position, new Vector3(0f, 0.5f, 20f)) > 1f);
+		Assert.Equal(1f, wanderer.position.y);
+		Assert.True(Vector3.Distance(wanderer.position, new Vector3(0f, 1f, 20f)) > 1f);
 	}
 
 	// J46: the freezing bird loops its waypoints and shoots once each time the player comes into range.
@@ -380,7 +397,7 @@ public class EnemyTests : SceneTest
 	public void TimeStopHoldsEnemies()
 	{
 		Stage(() => {
-			Mob("Skeleton", new Vector3(5f, 0.5f, 10f), typeof(BasicAIScript), true);
+			Mob("Skeleton", new Vector3(5f, 1f, 10f), typeof(BasicAIScript), true);
 			Mob("Bumper", new Vector3(-5f, 0.5f, 10f), typeof(BumperScript));
 			Mob("D4C", new Vector3(10f, 4f, 10f), typeof(DFourCScript)).AddComponent<Renderer>();
 			Mob("LavaSnake", new Vector3(-10f, 3f, 10f), typeof(LavaSnakeScript));
