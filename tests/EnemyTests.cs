@@ -117,6 +117,20 @@ public class EnemyTests : SceneTest
 		Assert.NotNull(GameObject.Find("Legion(Clone)"));
 	}
 
+	// J35 rule: a player inside the "DeadBodies" trigger is avoidable, and the skeleton walks on
+	// at its idle speed instead of chasing.
+	[Fact]
+	public void SkeletonLeavesPlayerAmongDeadBodies()
+	{
+		GameObject skeleton = Stage(() => {
+			Scenes.Floor(new Vector3(0f, 1f, 0f), new Vector3(3f, 3f, 3f), "DeadBodies").collider.isTrigger = true;
+			return Mob("Skeleton", new Vector3(0f, 1f, 6f), typeof(BasicAIScript), true);
+		});
+		Run(1f);
+		Assert.True(Player.IsAvoidable());
+		Assert.Equal(5f, skeleton.transform.position.z, 1);
+	}
+
 	// J37: the bumper charges the player on its height, hurts and bumps them along its heading.
 	[Fact]
 	public void BumperChargesAndBumpsPlayer()
@@ -189,7 +203,9 @@ public class EnemyTests : SceneTest
 		GameObject drop = Shot(typeof(DropProjectileScript));
 		drop.GetComponent<DropProjectileScript>().speed = 8f;
 		bat.GetComponent<BatBomberScript>().projectile = drop;
-		Assert.Equal(1, MostShots(7f));
+		Run(1f);
+		Assert.Equal(4f, bat.transform.position.y);
+		Assert.Equal(1, MostShots(6f));
 		Assert.Equal(90f, Player.GetHealth());
 		Assert.Equal(5f, bat.transform.position.y);
 		Assert.True(bat.transform.forward.z > 0.9f);
