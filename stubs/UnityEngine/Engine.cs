@@ -297,7 +297,6 @@ namespace UnityEngine
 		public static float time { get; internal set; }
 		public static float deltaTime { get; internal set; }
 		public static int frameCount { get; internal set; }
-		public static float fixedDeltaTime { get { return deltaTime; } }
 	}
 
 	public static class Application

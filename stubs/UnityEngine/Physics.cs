@@ -8,22 +8,15 @@ using System.Linq;
 namespace UnityEngine
 {
 	[Flags]
-	public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4, CollidedSides = 1, CollidedAbove = 2, CollidedBelow = 4 }
+	public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4, CollidedBelow = 4 }
 
 	[Flags]
-	public enum RigidbodyConstraints
-	{
-		None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezePosition = 14,
-		FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezeRotation = 112, FreezeAll = 126
-	}
-
-	public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
+	public enum RigidbodyConstraints { FreezeRotation = 112, FreezeAll = 126 }
 
 	public struct Bounds
 	{
 		public Vector3 center, extents;
 		public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
-		public Vector3 size { get { return extents * 2f; } }
 		public Vector3 min { get { return center - extents; } }
 		public Vector3 max { get { return center + extents; } }
 		public Vector3 ClosestPoint(Vector3 p)
@@ -50,8 +43,6 @@ namespace UnityEngine
 			}
 		}
 
-		public Rigidbody attachedRigidbody { get { return rigidbody; } }
-
 		public Vector3 ClosestPointOnBounds(Vector3 position) { return bounds.ClosestPoint(position); }
 	}
 
@@ -65,9 +56,7 @@ namespace UnityEngine
 	{
 		public float radius = 0.5f;
 		public float height = 2f;
-		public float slopeLimit = 45f;
 		public float stepOffset = 0.3f;
-		public bool detectCollisions = true;
 		public CollisionFlags collisionFlags;
 		public Vector3 velocity;
 		float fallSpeed;
@@ -115,8 +104,6 @@ namespace UnityEngine
 		public Vector3 point, normal, moveDirection;
 		public float moveLength;
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.rigidbody; } }
 	}
 
 	public class Rigidbody : Component
@@ -125,37 +112,14 @@ namespace UnityEngine
 		public Vector3 angularVelocity = Vector3.zero;
 		public bool useGravity = true;
 		public bool isKinematic;
-		public bool freezeRotation;
 		public float mass = 1f;
-		public float drag;
 		public RigidbodyConstraints constraints;
 
-		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
+		public Vector3 position { get { return transform.position; } }
 
-		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
-
-		public void AddForce(Vector3 force, ForceMode mode)
-		{
-			switch (mode) {
-				case ForceMode.Force: velocity += force * (Time.deltaTime / mass); break;
-				case ForceMode.Acceleration: velocity += force * Time.deltaTime; break;
-				case ForceMode.Impulse: velocity += force / mass; break;
-				default: velocity += force; break;
-			}
-		}
-
-		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius)
-		{
-			AddExplosionForce(explosionForce, explosionPosition, explosionRadius, 0f, ForceMode.Force);
-		}
+		public void AddForce(Vector3 force) { velocity += force * (Time.deltaTime / mass); }
 
 		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier)
-		{
-			AddExplosionForce(explosionForce, explosionPosition, explosionRadius, upwardsModifier, ForceMode.Force);
-		}
-
-		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier, ForceMode mode)
 		{
 			Vector3 closest = ClosestPointOnBounds(explosionPosition);
 			float distance = Vector3.Distance(closest, explosionPosition);
@@ -163,7 +127,7 @@ namespace UnityEngine
 			Vector3 from = explosionPosition - Vector3.up * upwardsModifier;
 			Vector3 direction = (position - from).normalized;
 			float falloff = explosionRadius > 0f ? 1f - distance / explosionRadius : 1f;
-			AddForce(direction * (explosionForce * falloff), mode);
+			AddForce(direction * (explosionForce * falloff));
 		}
 
 		public Vector3 ClosestPointOnBounds(Vector3 position)
@@ -171,8 +135,6 @@ namespace UnityEngine
 			Collider c = collider;
 			return c != null ? c.ClosestPointOnBounds(position) : transform.position;
 		}
-
-		public void MovePosition(Vector3 position) { transform.position = position; }
 	}
 
 	public class Collision
@@ -189,8 +151,6 @@ namespace UnityEngine
 		public Vector3 point, normal;
 		public float distance;
 		public Collider collider;
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Rigidbody rigidbody { get { return collider != null ? collider.rigidbody : null; } }
 	}
 
 	public static class Physics
@@ -344,8 +304,6 @@ namespace UnityEngine
 			if (to && to.gameObject.Alive) to.gameObject.SendMessage(message, value, SendMessageOptions.DontRequireReceiver);
 		}
 
-		public static bool Raycast(Vector3 origin, Vector3 direction) { return Raycast(origin, direction, out _, Mathf.Infinity); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { return Raycast(origin, direction, out _, maxDistance); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { return Raycast(origin, direction, out hitInfo, Mathf.Infinity); }
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)

@@ -21,8 +21,6 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		public Texture2D() { }
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 	}
 
 	public class Material : Object
@@ -31,7 +29,6 @@ namespace UnityEngine
 		public Color color = Color.white;
 		public Texture mainTexture;
 		public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
-		public Material(Material source) { shader = source.shader; color = source.color; mainTexture = source.mainTexture; name = source.name; }
 	}
 
 	public static class Resources
@@ -59,12 +56,7 @@ namespace UnityEngine
 		public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
 	}
 
-	public class Light : Behaviour
-	{
-		public Color color = Color.white;
-		public float intensity = 1f;
-		public float range = 10f;
-	}
+	public class Light : Behaviour { }
 
 	public class GUITexture : Behaviour
 	{
@@ -77,10 +69,9 @@ namespace UnityEngine
 	{
 		public string text = "";
 		public Vector2 pixelOffset;
-		public Material material;
 	}
 
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAnchor { UpperCenter }
 
 	public class GUIStyleState
 	{
@@ -146,15 +137,12 @@ namespace UnityEngine
 	public struct TreeInstance
 	{
 		public Vector3 position;
-		public int prototypeIndex;
-		public float widthScale, heightScale;
 	}
 
 	public class TerrainData : Object
 	{
 		public TreeInstance[] treeInstances = new TreeInstance[0];
 		public Vector3 size = new Vector3(100f, 30f, 100f);
-		public int heightmapResolution = 33;
 		float[,] heights = new float[33, 33];
 
 		public float[,] GetHeights(int xBase, int yBase, int width, int height)
@@ -181,7 +169,6 @@ namespace UnityEngine
 	public class AudioClip : Object
 	{
 		public float length;
-		public AudioClip() { }
 		public AudioClip(string name, float length) { this.name = name; this.length = length; }
 	}
 
@@ -192,9 +179,6 @@ namespace UnityEngine
 		public bool loop;
 		float startedAt = -1f, playedFor;
 		bool paused;
-
-		/// <summary>Clips played anywhere with PlayClipAtPoint, for the host to read.</summary>
-		public static readonly List<AudioClip> clipsPlayedAtPoint = new List<AudioClip>();
 
 		public bool isPlaying
 		{
@@ -218,15 +202,10 @@ namespace UnityEngine
 			paused = true;
 		}
 
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { clipsPlayedAtPoint.Add(clip); }
+		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { }
 	}
 
-	public enum KeyCode
-	{
-		None, Backspace, Tab, Return, Escape, Space, Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		UpArrow, DownArrow, RightArrow, LeftArrow, LeftShift, RightShift, LeftControl, RightControl, Mouse0, Mouse1
-	}
+	public enum KeyCode { Escape, Space, C, K, N }
 
 	public static class Input
 	{
@@ -243,11 +222,7 @@ namespace UnityEngine
 			heldThisFrame.UnionWith(held);
 		}
 
-		static string KeyName(KeyCode key)
-		{
-			string s = key.ToString();
-			return s.StartsWith("Alpha") ? s.Substring(5) : s.ToLowerInvariant();
-		}
+		static string KeyName(KeyCode key) { return key.ToString().ToLowerInvariant(); }
 
 		/// <summary>The host holds or lets go of a named button ("Jump", "Attack", ...).</summary>
 		public static void SetButton(string name, bool down) { Set("button:" + name, down); }
@@ -313,7 +288,6 @@ namespace UnityEngine
 
 		public static void SetString(string key, string value) { Put(key, value); }
 		public static void SetInt(string key, int value) { Put(key, value.ToString(CultureInfo.InvariantCulture)); }
-		public static void SetFloat(string key, float value) { Put(key, value.ToString("R", CultureInfo.InvariantCulture)); }
 
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { return values.TryGetValue(key, out string v) ? v : defaultValue; }
@@ -322,13 +296,7 @@ namespace UnityEngine
 		{
 			return values.TryGetValue(key, out string v) && int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i) ? i : defaultValue;
 		}
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue)
-		{
-			return values.TryGetValue(key, out string v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : defaultValue;
-		}
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteKey(string key) { values.Remove(key); Save(); }
 		public static void DeleteAll() { values.Clear(); Save(); }
 	}
 }

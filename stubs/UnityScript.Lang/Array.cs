@@ -9,7 +9,6 @@ namespace UnityScript.Lang
         private readonly List<object> items;
 
         public Array() { items = new List<object>(); }
-        public Array(params object[] values) { items = new List<object>(values ?? new object[0]); }
 
         public int length
         {
@@ -38,7 +37,6 @@ namespace UnityScript.Lang
             return items.Count;
         }
 
-        public void Add(object value) { items.Add(value); }
         public void clear() { items.Clear(); }
         public void RemoveAt(int index) { items.RemoveAt(index); }
 
