@@ -4,53 +4,53 @@ using System.Collections.Generic;
 
 namespace UnityScript.Lang
 {
-    public class Array : IEnumerable
-    {
-        private readonly List<object> items;
+	public class Array : IEnumerable
+	{
+		private readonly List<object> items;
 
-        public Array() { items = new List<object>(); }
+		public Array() { items = new List<object>(); }
 
-        public int length
-        {
-            get { return items.Count; }
-            set
-            {
-                if (value < 0) throw new System.ArgumentOutOfRangeException("value");
-                if (value < items.Count) items.RemoveRange(value, items.Count - value);
-                while (items.Count < value) items.Add(null);
-            }
-        }
+		public int length
+		{
+			get { return items.Count; }
+			set
+			{
+				if (value < 0) throw new System.ArgumentOutOfRangeException("value");
+				if (value < items.Count) items.RemoveRange(value, items.Count - value);
+				while (items.Count < value) items.Add(null);
+			}
+		}
 
-        public object this[int index]
-        {
-            get { return items[index]; }
-            set
-            {
-                if (index >= items.Count) length = index + 1;
-                items[index] = value;
-            }
-        }
+		public object this[int index]
+		{
+			get { return items[index]; }
+			set
+			{
+				if (index >= items.Count) length = index + 1;
+				items[index] = value;
+			}
+		}
 
-        public int push(object value)
-        {
-            items.Add(value);
-            return items.Count;
-        }
+		public int push(object value)
+		{
+			items.Add(value);
+			return items.Count;
+		}
 
-        public void clear() { items.Clear(); }
-        public void RemoveAt(int index) { items.RemoveAt(index); }
+		public void clear() { items.Clear(); }
+		public void RemoveAt(int index) { items.RemoveAt(index); }
 
-        public System.Array ToBuiltin(System.Type elementType)
-        {
-            System.Array result = System.Array.CreateInstance(elementType, items.Count);
-            for (int i = 0; i < items.Count; i++)
-            {
-                object v = items[i];
-                if (v != null) result.SetValue(Boo.Lang.Runtime.RuntimeServices.Coerce(v, elementType), i);
-            }
-            return result;
-        }
+		public System.Array ToBuiltin(System.Type elementType)
+		{
+			System.Array result = System.Array.CreateInstance(elementType, items.Count);
+			for (int i = 0; i < items.Count; i++)
+			{
+				object v = items[i];
+				if (v != null) result.SetValue(Boo.Lang.Runtime.RuntimeServices.Coerce(v, elementType), i);
+			}
+			return result;
+		}
 
-        public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
-    }
+		public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
+	}
 }
