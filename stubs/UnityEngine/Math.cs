@@ -3,7 +3,7 @@ namespace UnityEngine
 {
 	public struct Vector2
 	{
-		public float y;
+		public float x, y;
 	}
 
 	public struct Vector3
