@@ -176,10 +176,16 @@ namespace UnityEngine
 			else { ignored.Remove((collider1, collider2)); ignored.Remove((collider2, collider1)); }
 		}
 
-		static IEnumerable<Collider> Colliders()
+		static List<Collider> Colliders()
 		{
 			return Engine.objects.Where(o => o.Alive && o.active).SelectMany(o => o.components.OfType<Collider>())
 				.Where(c => c.Alive && c.enabled).ToList();
+		}
+
+		/// <summary>The enabled solid colliders that self can run into: not triggers, not its own, not ignored for the pair.</summary>
+		static List<Collider> Solids(Collider self)
+		{
+			return Colliders().Where(c => !c.isTrigger && c.gameObject != self.gameObject && !ignored.Contains((self, c))).ToList();
 		}
 
 		static bool Overlap(Bounds a, Bounds b, float slack, int skipAxis = -1)
@@ -195,7 +201,7 @@ namespace UnityEngine
 		/// </summary>
 		internal static void Depenetrate(CharacterController self)
 		{
-			foreach (Collider c in Colliders().Where(c => !c.isTrigger && c.gameObject != self.gameObject && !ignored.Contains((self, c)))) {
+			foreach (Collider c in Solids(self)) {
 				Bounds me = self.bounds, b = c.bounds;
 				if (!Overlap(me, b, -Eps)) continue;
 				int axis = 0;
@@ -215,7 +221,7 @@ namespace UnityEngine
 		/// <summary>Moves self's object by motion, axis by axis (y first), stopping at solid colliders; adds each collider stopped at.</summary>
 		internal static Vector3 Sweep(Collider self, Vector3 motion, List<(Collider, int, float)> hits)
 		{
-			var solids = Colliders().Where(c => !c.isTrigger && c.gameObject != self.gameObject && !ignored.Contains((self, c))).ToList();
+			List<Collider> solids = Solids(self);
 			Vector3 moved = Vector3.zero;
 			foreach (int axis in new[] { 1, 0, 2 }) {
 				float d = motion[axis];
@@ -264,7 +270,7 @@ namespace UnityEngine
 
 		static void DetectContacts()
 		{
-			List<Collider> all = Colliders().ToList();
+			List<Collider> all = Colliders();
 			var now = new HashSet<(Collider, Collider)>();
 			foreach (Collider a in all) {
 				if (!(a is CharacterController) && a.rigidbody == null) continue;
