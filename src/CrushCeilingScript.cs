@@ -30,8 +30,8 @@ public class CrushCeilingScript : MonoBehaviour {
 			newPosition.y = newY;
 			transform.position = newPosition;		
 		        
-			// Uses the ceiling's localScale.x, not half its y scale, as the gap below its centre.
-			if(playerObject.transform.position.y + (playerObject.transform.localScale.y/2) > transform.position.y - (transform.localScale.x) )
+			// Half the ceiling's y scale is the gap below its centre.
+			if(playerObject.transform.position.y + (playerObject.transform.localScale.y/2) > transform.position.y - (transform.localScale.y/2) )
 				CheckCrush();
 		}
 	}

@@ -463,14 +463,15 @@ public class MechanicsTests : SceneTest
 	}
 
 	// J24: a ceiling started by Kill is stopped by the wooden gear (which removes the doors) and,
-	// restarted, kills at minTop; the constrictor follows the player's x, pushes them, and Stuck holds it.
+	// restarted, kills only once past minTop and down on the player's head; the constrictor follows
+	// the player's x, pushes them, and Stuck holds it.
 	[Fact]
 	public void CrushersDescendFollowAndStop()
 	{
 		GameObject player = null, ceiling = null, wall = null, gear = null, door = null;
 		Engine.Build(() => {
 			player = Stage(3, 0);
-			(ceiling = Box("CrushCeiling", 0, 6, 0, 3, 1, 3)).AddComponent<CrushCeilingScript>().minTop = 4.2f;
+			(ceiling = Box("CrushCeiling", 0, 3.5f, 0, 3, 1, 3)).AddComponent<CrushCeilingScript>().minTop = 2.8f;
 			(gear = new GameObject("WoodenGear")).AddComponent<WoodenGearScript>().doors[1] = door = new GameObject("Door");
 			var c = (wall = Box("Constrictor", 0, 1, -10, 10, 3, 1)).AddComponent<ConstrictorScript>();
 			c.direction = new Vector3(0, 0, 1);
@@ -481,7 +482,7 @@ public class MechanicsTests : SceneTest
 		Assert.Equal(-8f, Z(wall), 3);
 		gear.SendMessage("Stuck");
 		Run(0.5f);
-		Assert.Equal(5.5f, Y(ceiling), 1);
+		Assert.Equal(3f, Y(ceiling), 1);
 		Assert.False(door);
 		Put(player, -5, 1, 0);
 		Run(0.5f);
@@ -490,7 +491,7 @@ public class MechanicsTests : SceneTest
 		wall.SendMessage("Stuck");
 		Put(player, -2, 1, 1);
 		ceiling.SendMessage("Kill");
-		Run(1.1f);
+		Run(0.9f);
 		Assert.Equal(100f, W(player).GetHealth());
 		Assert.InRange(Y(player), 0.9f, 1f);
 		Run(0.4f);
