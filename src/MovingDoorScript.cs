@@ -55,7 +55,7 @@ public class MovingDoorScript : MonoBehaviour {
 		{
 			if (!timeStopped && transform.position != startPosition)
 			{
-				transform.Translate(speed * direction * Time.deltaTime); 
+				transform.position += speed * direction * Time.deltaTime; 
 				
 				// Correction to position
 				moveVector = transform.position - startPosition;
@@ -69,7 +69,7 @@ public class MovingDoorScript : MonoBehaviour {
 		{
 			if (!timeStopped && transform.position != endPosition)
 			{
-				transform.Translate((-1) * speed * direction * Time.deltaTime); 
+				transform.position += (-1) * speed * direction * Time.deltaTime; 
 				
 				// Correction to position
 				moveVector = transform.position - endPosition;

@@ -142,14 +142,16 @@ public class MechanicsTests : SceneTest
 	}
 
 	// J18: the door opens toward its start while the player is near, halts in time stop, and closes
-	// again when the player is far.
+	// again when the player is far; a door turned in the scene slides along the same world axis.
 	[Fact]
 	public void MovingDoorOpensNearHaltsInTimeStopClosesFar()
 	{
-		GameObject player = null, door = null;
+		GameObject player = null, door = null, turned = null;
 		Engine.Build(() => {
 			player = Stage(0, -40);
 			(door = Box("SlideDoor", 0, 1, 10, 1, 2, 4)).AddComponent<MovingDoorScript>().speed = 2;
+			(turned = Box("TurnedDoor", 4, 1, 10, 1, 2, 4)).transform.rotation = Quaternion.Euler(0, 90, 0);
+			turned.AddComponent<MovingDoorScript>().speed = 2;
 		});
 		Run(1f);
 		Assert.Equal(6f, Z(door), 3);
@@ -161,6 +163,7 @@ public class MechanicsTests : SceneTest
 		Assert.Equal(8f, Z(door), 1);
 		Run(6f);
 		Assert.Equal(10f, Z(door), 3);
+		Assert.Equal(new Vector3(4, 1, 10), turned.transform.position);
 		Put(player, 0, 1, -40);
 		Run(3f);
 		Assert.Equal(6f, Z(door), 3);
