@@ -103,11 +103,10 @@ public class ErrorMessageScript : MonoBehaviour
         if (transportR[transportIndex] >= 0)
         {
             var r = transportR[transportIndex];
-            var rotation = playerObject.transform.rotation;
-            // Writes the raw quaternion y component, not an angle in degrees, so R values are
-            // quaternion components.
+            var rotation = playerObject.transform.rotation.eulerAngles;
+            // R is the yaw in degrees.
             rotation.y = r;
-            playerObject.transform.rotation = rotation;
+            playerObject.transform.rotation = Quaternion.Euler(rotation);
         }
 
         // Clears camera pitch so the player looks level after each move.

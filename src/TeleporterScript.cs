@@ -33,13 +33,12 @@ public class TeleporterScript : MonoBehaviour
 		var temp26 = player.transform.position;
 		temp26.z = temp25;
 		player.transform.position = temp26;
-		// A negative rotationY leaves facing unchanged; otherwise it is written to the raw
-		// quaternion y component, not an angle in degrees.
+		// A negative rotationY leaves facing unchanged; otherwise it sets the yaw in degrees.
 		if (rotationY >= 0) {
 			var temp27 = rotationY;
-			var temp28 = player.transform.rotation;
+			var temp28 = player.transform.rotation.eulerAngles;
 			temp28.y = temp27;
-			player.transform.rotation = temp28;
+			player.transform.rotation = Quaternion.Euler(temp28);
 		}
 	}
 }

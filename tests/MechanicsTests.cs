@@ -422,6 +422,7 @@ public class MechanicsTests : SceneTest
 			var tp = Add<TeleporterScript>("Teleporter");
 			tp.teleportX = -20;
 			tp.teleportY = 1;
+			tp.rotationY = 90;
 			var sg = Add<SignalScript>("Speaker");
 			sg.signal = tp.gameObject;
 			sg.fn = "TeleportPlayer";
@@ -463,6 +464,7 @@ public class MechanicsTests : SceneTest
 		Assert.True(push.x > 0f && push == rock.rigidbody.velocity);
 		GameObject.Find("Speaker").SendMessage("Signal");
 		Assert.Equal(new Vector3(-20, 1, 0), player.transform.position);
+		Assert.Equal(90f, player.transform.eulerAngles.y, 2);
 	}
 
 	// J24: a ceiling started by Kill is stopped by the wooden gear (which removes the doors) and,
@@ -604,7 +606,7 @@ public class MechanicsTests : SceneTest
 			e.transportTimeout = 0.5f;
 			e.transportX = new[] { 10f, 20f };
 			e.transportZ = new[] { 5f, 15f };
-			e.transportR = new[] { -1f, -1f };
+			e.transportR = new[] { -1f, 90f };
 			var t = Box("Trigger", 0, 1, 0, 2, 2, 2, true).AddComponent<GeneralTriggerScript>();
 			t.fn = "TurnToStone";
 			t.extras[0] = err;
@@ -623,6 +625,7 @@ public class MechanicsTests : SceneTest
 		Assert.Equal(45f, player.transform.eulerAngles.y, 2);
 		Run(0.5f);
 		Assert.Equal(new Vector3(20, 1, 15), player.transform.position);
+		Assert.Equal(90f, player.transform.eulerAngles.y, 2);
 		Run(0.5f);
 		Assert.False(W(player).GetFrozen());
 		Assert.Null(GameObject.Find("ErrorMessage"));
