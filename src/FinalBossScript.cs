@@ -369,6 +369,13 @@ public class FinalBossScript : MonoBehaviour {
 				spoke = false;
 				playerObject.SendMessage("RegainPlayerRituals");
 				mode++;
+				// Runs once, on the hit that enters mode 4.
+				if (mode == 4) {
+					playerObject.SendMessage("DisableRituals");
+					// Integer 2/3 would be zero, but rushSpeed * 2 is a float first, e.g. 12 * 2 / 3 =
+					// 8.
+					rushSpeed = rushSpeed * 2/3;
+				}
 			}	
 			else {
 				punchSpeed += 1.0f;
@@ -379,13 +386,6 @@ public class FinalBossScript : MonoBehaviour {
 				cooldown -= 0.2f;
 				rushSpeed += 1.0f;
 				attackSpeed += 1.0f;
-			}
-			// Runs on the hit that enters mode 4, and also on each hit made in it.
-			if (mode == 4) {
-				playerObject.SendMessage("DisableRituals");
-				// Integer 2/3 would be zero, but rushSpeed * 2 is a float first, e.g. 12 * 2 / 3 =
-				// 8.
-				rushSpeed = rushSpeed * 2/3;
 			}
 		}
 		retreatTime = retreat;

@@ -297,6 +297,7 @@ public class BossTests : SceneTest
 
 		Swing(() => boss.hitPoints == 100f);
 		Assert.Equal(5f, boss.punchSpeed);
+		Assert.Equal(9f, boss.rushSpeed);
 		Swing(() => !b);
 		Run(0.1f);
 		Assert.False(b);
