@@ -151,10 +151,10 @@ public class MedusaScript : MonoBehaviour {
 		{
 			hitPoints -= damage;
 			
-			// Each hit makes her faster and shoot sooner, and shortens the retreat. After 10 hits,
-			// shoot is 1 second less per hit lost, and so on.
+			// Each hit makes her faster and shoot sooner, and shortens the retreat. The shot interval
+			// drops by 1 second a hit while that leaves it above zero.
 			attackSpeed += 0.4f;
-			shoot -= 1.0f;
+			if (shoot > 1.0f) shoot -= 1.0f;
 			retreatingTime -= 0.1f;
 			shootTime = retreatingTime;
 			billboard.renderer.material.mainTexture = hitTexture;

@@ -31,7 +31,7 @@ public class WormHeadScript : UnityEngine.MonoBehaviour
     private bool frozen = true;
     /// <summary>
     /// Holds the starting lunge interval; lungeTime counts down and is reset to this, and each hit
-    /// lowers it by one.
+    /// lowers it by one while that leaves it above zero.
     /// </summary>
     private float lunge;
     private bool attacking;
@@ -40,7 +40,7 @@ public class WormHeadScript : UnityEngine.MonoBehaviour
     private UnityEngine.GameObject playerObject;
     /// <summary>
     /// Holds the starting shoot interval; shootTime counts down and is reset to this, and each hit
-    /// lowers it by two.
+    /// lowers it by two while that leaves it above zero.
     /// </summary>
     private float shoot;
     /// <summary>
@@ -204,8 +204,8 @@ public class WormHeadScript : UnityEngine.MonoBehaviour
         speed += 0.2F;
         attackSpeed += 1;
         attackFlashTime -= 0.2F;
-        lunge -= 1;
-        shoot -= 2;
+        if (lunge > 1) lunge -= 1;
+        if (shoot > 2) shoot -= 2;
 
 		// Getting hit now
         billboard.renderer.material.mainTexture = hitTexture;

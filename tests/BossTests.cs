@@ -185,6 +185,20 @@ public class BossTests : SceneTest
 		Assert.True(Distance(boss) < 2f);
 	}
 
+	// J63: hit again and again, she still throws her snakes an interval apart, not one every frame.
+	[Fact]
+	public void MedusaHitOftenStillThrowsSnakesApart()
+	{
+		GameObject boss = Medusa(10f);
+		var medusa = boss.GetComponent<MedusaScript>();
+		medusa.hitPoints = 2000f;
+		medusa.snakeProjectile.tag = "Snake";
+		Run(0.1f);
+		for (int hit = 0; hit < 12; hit++) boss.SendMessage("ApplyDamage", 100f);
+		Run(1f);
+		Assert.InRange(GameObject.FindGameObjectsWithTag("Snake").Length, 1, 2);
+	}
+
 	static GameObject Pikeman(float z, float hitPoints, float height)
 	{
 		return Build(() => {

@@ -373,7 +373,7 @@ public class EnemyTests2 : SceneTest
 		Assert.False(w);
 	}
 
-	// J61: the worm wakes with its music, segments follow, it shoots, is hurt only while lunging, speeds up per hit and at 0 reveals Head and removes its segments and LighthouseDoor.
+	// J61: the worm wakes with its music, segments follow, it shoots, is hurt only while lunging, speeds up per hit (its timers never down to nothing) and at 0 reveals Head and removes its segments and LighthouseDoor.
 	[Fact]
 	public void WormLungesShootsAndDiesRevealingTheHead()
 	{
@@ -393,7 +393,7 @@ public class EnemyTests2 : SceneTest
 			Plane(w).material.mainTexture = worm.normalTexture;
 			worm.bossMusic = music;
 			worm.projectile = Shot("Spit");
-			worm.hitPoints = 200f;
+			worm.hitPoints = 300f;
 			worm.speed = 4f;
 			worm.jumpSpeed = 2f;
 			worm.lungeTime = 1.2f;
@@ -412,15 +412,16 @@ public class EnemyTests2 : SceneTest
 		Assert.InRange(worm.segments[0].transform.position.z - worm.transform.position.z, 2.8f, 3.2f);
 		Press("Attack");
 		Run(0.1f);
-		Assert.Equal(200f, worm.hitPoints);
-		for (int hit = 1; hit <= 2; hit++) {
+		Assert.Equal(300f, worm.hitPoints);
+		for (int hit = 1; hit <= 3; hit++) {
 			Run(0.5f);
 			while (worm.transform.position.y <= 1.01f) Engine.Step(0.02f);
 			Press("Attack");
 			Run(0.04f);
-			Assert.Equal(200f - 100f * hit, worm.hitPoints);
+			Assert.Equal(300f - 100f * hit, worm.hitPoints);
+			if (hit < 3) Assert.True(worm.lungeTime > 0f && worm.shootTime > 0f);
 		}
-		Assert.Equal(4.4f, worm.speed, 3);
+		Assert.Equal(4.6f, worm.speed, 3);
 		Assert.False(worm);
 		Assert.True(head.renderer.enabled && head.collider.enabled);
 		Assert.Null(GameObject.Find("LighthouseDoor"));
