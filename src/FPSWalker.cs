@@ -77,6 +77,13 @@ public class FPSWalker : MonoBehaviour
 		}
 	}
 
+	// A frame may run no physics step, so a Jump press is kept here for the next FixedUpdate.
+	public virtual void Update()
+	{
+		if(Input.GetButtonDown("Jump"))
+			jumpPressed = true;
+	}
+
 	public virtual void FixedUpdate()
 	{
 		// escape key to quit at any point
@@ -175,7 +182,7 @@ public class FPSWalker : MonoBehaviour
 				// heavy, or anywhere when gravity is 0. In space levels the button must be pressed
 				// again for each jump, not held.
 				if(grounded || ((inWater && !deepInWater && !heavy) || gravity == 0))
-					if((!spaceJump && Input.GetButton("Jump")) || (spaceJump && Input.GetButtonDown("Jump"))) {
+					if((!spaceJump && Input.GetButton("Jump")) || (spaceJump && jumpPressed)) {
 						// With no gravity and a ceiling above, a jump pushes away from the
 						// ceiling, which means downward.
 						if(gravity == 0 && ceilinged)
@@ -259,7 +266,7 @@ public class FPSWalker : MonoBehaviour
 			moveDirection = moveDirection.normalized * pullSpeed;
 			controller.Move(moveDirection * Time.deltaTime);
 		}
-
+		jumpPressed = false;
 	}
 
 	public virtual void LateUpdate()
@@ -843,4 +850,5 @@ public class FPSWalker : MonoBehaviour
 
 	private UnityScript.Lang.Array treeSaver;
 	private bool spaceJump;
+	private bool jumpPressed;
 }

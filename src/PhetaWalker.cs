@@ -30,6 +30,7 @@ public class PhetaWalker : MonoBehaviour {
 	public static int numKeys; //shared among instances of PhetaWalker
 	private bool frozen = false;
 	private bool showText = false;
+	private bool jumpPressed = false;
 	
 	public void Awake () {
 		ritualBarWidth = ritualBar.pixelInset.width;
@@ -66,6 +67,13 @@ public class PhetaWalker : MonoBehaviour {
 		    }
 	    	yield return null;
 	    }
+	}
+	
+	// A frame may run no physics step, so a Space press is kept here for the next FixedUpdate.
+	public void Update()
+	{
+		if (Input.GetKeyDown(KeyCode.Space))
+			jumpPressed = true;
 	}
 	
 	public void FixedUpdate()
@@ -108,7 +116,7 @@ public class PhetaWalker : MonoBehaviour {
 				moveDirection.y = vertSpeed;
 				
 				// Jump! But only if the jump key was pressed and player is grounded
-				if (grounded && Input.GetKeyDown(KeyCode.Space))
+				if (grounded && jumpPressed)
 				{
 					moveDirection.y = jumpSpeed;
 					audio.Stop();
@@ -137,6 +145,7 @@ public class PhetaWalker : MonoBehaviour {
 			// previous physics step.
 			grounded = (flags & CollisionFlags.CollidedBelow) != 0;
 		}
+		jumpPressed = false;
 	}
 	
 	public void LateUpdate() {
