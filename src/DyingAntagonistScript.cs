@@ -35,9 +35,7 @@ public class DyingAntagonistScript : MonoBehaviour
 			shootTime-=Time.deltaTime;
 			if (shootTime <= 0.0f) {
 				shootTime = shoot + shoot*Random.value;
-				// Floor of value times length gives an index in range, since Random.value can
-				// reach 1 only rarely.
-				shootIndex = (int)Mathf.Floor(Random.value*textures.Length);
+				shootIndex = Random.Range(0, textures.Length);
 		   		GameObject projectileObject = (GameObject)Instantiate(projectile, new Vector3(transform.position.x, transform.position.y, transform.position.z), transform.rotation);
 		        Physics.IgnoreCollision(projectileObject.collider, collider);
 		        projectileObject.SendMessage("SetTexture", textures[shootIndex]);

@@ -21,10 +21,8 @@ public class NightmareTileScript : MonoBehaviour {
 			toggle = true;
 			int index1;
 			int index2;
-			// Random.value can reach 1.0, giving index 5 or 4, one past the end of five or four
-			// slots.
-			index1 = (int)(Random.value * 5);
-			index2 = (int)(Random.value * 4);
+			index1 = Random.Range(0, 5);
+			index2 = Random.Range(0, 4);
 			
 			player.SendMessageUpwards("ShowNightmare", nightmares[index1]);
 			player.SendMessageUpwards("PlaySound", sounds[index2]);

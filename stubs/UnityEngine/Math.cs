@@ -297,6 +297,9 @@ namespace UnityEngine
 
 		public static float value { get { return (float)rng.NextDouble(); } }
 
+		/// <summary>An int from min up to but not including max.</summary>
+		public static int Range(int min, int max) { return rng.Next(min, max); }
+
 		// Shoemake's method for a uniformly distributed unit quaternion.
 		public static Quaternion rotation
 		{
