@@ -41,8 +41,8 @@ public class LavaSnakeScript : MonoBehaviour {
 	public virtual void OnCollisionEnter(Collision collision)
 	{
 		// Any other contact, such as the lava floor, turns the snake back upward; the player and
-		// the projectile prefab do not.
-		if (collision.gameObject.name != "Player" && collision.gameObject != projectile)
+		// the projectile prefab's clones do not.
+		if (collision.gameObject.name != "Player" && collision.gameObject.name != projectile.name + "(Clone)")
 			moveDirection = new Vector3(0, 1, 0);
 	}
 	
