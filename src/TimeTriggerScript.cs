@@ -8,13 +8,11 @@ public class TimeTriggerScript : MonoBehaviour
 	public GameObject[] obj = new GameObject[2];
 	public string[] fn = new string[2];
 	public int runTime = 0;
-	private int startTime;
+	private float startTime;
 	
 	public virtual void Start ()
 	{
-		// Truncated to whole seconds, so the elapsed time reads high and firing can come up to a
-		// second early.
-		startTime = (int) Time.time;
+		startTime = Time.time;
 	}
 	
 	public virtual void Update ()
