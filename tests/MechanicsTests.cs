@@ -468,15 +468,15 @@ public class MechanicsTests : SceneTest
 	}
 
 	// J24: a ceiling started by Kill is stopped by the wooden gear (which removes the doors) and,
-	// restarted, kills only once past minTop and down on the player's head; the constrictor follows
-	// the player's x, pushes them, and Stuck holds it.
+	// restarted, leaves the player be until it is down on their head, nudges them down while above
+	// minTop and kills past it; the constrictor follows the player's x, pushes them, and Stuck holds it.
 	[Fact]
 	public void CrushersDescendFollowAndStop()
 	{
 		GameObject player = null, ceiling = null, wall = null, gear = null, door = null;
 		Engine.Build(() => {
 			player = Stage(3, 0);
-			(ceiling = Box("CrushCeiling", 0, 3.5f, 0, 3, 1, 3)).AddComponent<CrushCeilingScript>().minTop = 2.8f;
+			(ceiling = Box("CrushCeiling", 0, 3.5f, 0, 3, 1, 3)).AddComponent<CrushCeilingScript>().minTop = 1.8f;
 			(gear = new GameObject("WoodenGear")).AddComponent<WoodenGearScript>().doors[1] = door = new GameObject("Door");
 			var c = (wall = Box("Constrictor", 0, 1, -10, 10, 3, 1)).AddComponent<ConstrictorScript>();
 			c.direction = new Vector3(0, 0, 1);
@@ -497,9 +497,11 @@ public class MechanicsTests : SceneTest
 		Put(player, -2, 1, 1);
 		ceiling.SendMessage("Kill");
 		Run(0.9f);
+		Assert.Equal(1f, Y(player), 3);
+		Run(0.2f);
 		Assert.Equal(100f, W(player).GetHealth());
-		Assert.InRange(Y(player), 0.9f, 1f);
-		Run(0.4f);
+		Assert.InRange(Y(player), 0.9f, 0.99f);
+		Run(0.2f);
 		Assert.Equal(0f, Z(wall), 3);
 		Assert.True(W(player).GetHealth() <= 0f);
 	}
