@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 using UnityScript.Lang;
 
 [Serializable]
@@ -128,12 +127,12 @@ public class FPSWalker : MonoBehaviour
 						// When a power runs out while swimming, the speeds go back to the swimming
 						// values rather than the ground values. For example, an original speed of
 						// 6 and jump of 8 give 3 and 7.
-						speed = RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Division", originalSpeed, 2));
-						jumpSpeed = RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Subtraction", originalJumpSpeed, 1));
+						speed = originalSpeed/2;
+						jumpSpeed = originalJumpSpeed - 1;
 					}
 					else {
-						speed = RuntimeServices.UnboxSingle(originalSpeed);
-						jumpSpeed = RuntimeServices.UnboxSingle(originalJumpSpeed);
+						speed = originalSpeed;
+						jumpSpeed = originalJumpSpeed;
 					}
 
 					heavy = false;
@@ -229,13 +228,13 @@ public class FPSWalker : MonoBehaviour
 			CollisionFlags flags = controller.Move(moveDirection * Time.deltaTime);
 			// These are read on the next frame to decide jumping and to reset the stored fall
 			// speed.
-			grounded = (flags & CollisionFlags.Below) != (CollisionFlags)0;
-			ceilinged = (flags & CollisionFlags.Above) != (CollisionFlags)0;
+			grounded = (flags & CollisionFlags.Below) != 0;
+			ceilinged = (flags & CollisionFlags.Above) != 0;
 			
 			// seems to move them through the terrain se we give back a bit if they are out of the water onto some terrain
 			if(grounded && !inWater && !deepInWater && energizedDuration == 0 && !speedEffect) {
-				speed = RuntimeServices.UnboxSingle(originalSpeed);
-				jumpSpeed = RuntimeServices.UnboxSingle(originalJumpSpeed);
+				speed = originalSpeed;
+				jumpSpeed = originalJumpSpeed;
 			}
 
 			// if you are swimming on the way up and you hit your head you come down
@@ -278,7 +277,7 @@ public class FPSWalker : MonoBehaviour
 	public virtual void updateGUI()
 	{
 		if(this.ritualBar != null) {
-			System.Object tempRituals = null;
+			float tempRituals;
 			if(maximumRitualPoints > 0)
 				tempRituals = Mathf.Clamp01(ritualPoints/maximumRitualPoints);
 			else
@@ -286,19 +285,17 @@ public class FPSWalker : MonoBehaviour
 			
 			// The bar's right edge is placed at xMin plus full width times the fraction. For a
 			// width of 200 at 50 of 100 points, that is xMin plus 100.
-			System.Object tempRitualsX = RuntimeServices.InvokeBinaryOperator("op_Addition", this.ritualBar.pixelInset.xMin, RuntimeServices.InvokeBinaryOperator("op_Multiply", ritualBarWidth, tempRituals));
 			Rect pInset = ritualBar.pixelInset;
-			pInset.xMax = RuntimeServices.UnboxSingle(tempRitualsX);
+			pInset.xMax = ritualBar.pixelInset.xMin + ritualBarWidth * tempRituals;
 			ritualBar.pixelInset = pInset;
 		}
 
 		
 		if(this.healthBar != null) {
 			// Clamping keeps overkill damage or overheal from pushing the bar past its ends.
-			float tempHealth = Mathf.Clamp01(RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Division", healthPoints, maxHealthPoints)));
-			float tempHealthX = healthBar.pixelInset.xMin + healthBarWidth * tempHealth;
+			float tempHealth = Mathf.Clamp01(healthPoints/maxHealthPoints);
 			Rect pInset = healthBar.pixelInset;
-			pInset.xMax = tempHealthX;
+			pInset.xMax = healthBar.pixelInset.xMin + healthBarWidth * tempHealth;
 			healthBar.pixelInset = pInset;
 		}
 	}
@@ -314,9 +311,8 @@ public class FPSWalker : MonoBehaviour
 			// waits to restart.
 			if(healthPoints > 0)
 				alphaFadeValue -= Mathf.Clamp01(Time.deltaTime*alphaFadeTime);
-			float tempAlpha = alphaFadeValue;
 			Color tempColor = GUI.color;
-			tempColor.a = tempAlpha;
+			tempColor.a = alphaFadeValue;
 			GUI.color = tempColor;
 			GUI.DrawTexture(new Rect(0,0, Screen.width, Screen.height), damageTexture);
 			if(alphaFadeValue <= 0) {
@@ -327,9 +323,8 @@ public class FPSWalker : MonoBehaviour
 
 		if(tookHealth) {
 			alphaFadeValue -= Mathf.Clamp01(Time.deltaTime*alphaFadeTime);
-			float tempAlpha = alphaFadeValue;
 			Color tempColor = GUI.color;
-			tempColor.a = tempAlpha;
+			tempColor.a = alphaFadeValue;
 			GUI.color = tempColor;
 			GUI.DrawTexture(new Rect(0,0, Screen.width, Screen.height), healingTexture);
 			if(alphaFadeValue <= 0) {
@@ -340,9 +335,8 @@ public class FPSWalker : MonoBehaviour
 
 		if(tookStone) {
 			alphaFadeValue -= Mathf.Clamp01(Time.deltaTime*alphaFadeTime);
-			float tempAlpha = alphaFadeValue;
 			Color tempColor = GUI.color;
-			tempColor.a = tempAlpha;
+			tempColor.a = alphaFadeValue;
 			GUI.color = tempColor;
 			GUI.DrawTexture(new Rect(0,0, Screen.width, Screen.height), stoneTexture);
 			if(alphaFadeValue <= 0) {
@@ -353,9 +347,8 @@ public class FPSWalker : MonoBehaviour
 		
 		if(tookEnergy) {
 			alphaFadeValue -= Mathf.Clamp01(Time.deltaTime*alphaFadeTime);
-			float tempAlpha = alphaFadeValue;
 			Color tempColor = GUI.color;
-			tempColor.a = tempAlpha;
+			tempColor.a = alphaFadeValue;
 			GUI.color = tempColor;
 			GUI.DrawTexture(new Rect(0,0, Screen.width, Screen.height), energyTexture);
 			if(alphaFadeValue <= 0) {
@@ -368,9 +361,8 @@ public class FPSWalker : MonoBehaviour
 			// A rate of 0.5 per second keeps the nightmare image up for about 2 seconds. The other
 			// flashes use 2 and last about 0.5 seconds.
 			alphaFadeValue -= Mathf.Clamp01(Time.deltaTime*nightmareAlphaFadeTime); //change this value to change how long it shows for
-			float tempAlpha = alphaFadeValue;
 			Color tempColor = GUI.color;
-			tempColor.a = tempAlpha;
+			tempColor.a = alphaFadeValue;
 			GUI.color = tempColor;
 			GUI.DrawTexture(new Rect(0,0, Screen.width, Screen.height), nightmareTexture);
 			if(alphaFadeValue <= 0) {
@@ -381,9 +373,8 @@ public class FPSWalker : MonoBehaviour
 		
 		if(tookTimestop) {
 			alphaFadeValue -= Mathf.Clamp01(Time.deltaTime*alphaFadeTime);
-			float tempAlpha = alphaFadeValue;
 			Color tempColor = GUI.color;
-			tempColor.a = tempAlpha;
+			tempColor.a = alphaFadeValue;
 			GUI.color = tempColor;
 			GUI.DrawTexture(new Rect(0,0, Screen.width, Screen.height), timestopTexture);
 			if(alphaFadeValue <= 0) {
@@ -394,9 +385,8 @@ public class FPSWalker : MonoBehaviour
 		
 		if(tookTyphoon) {
 			alphaFadeValue -= Mathf.Clamp01(Time.deltaTime*alphaFadeTime);
-			float tempAlpha = alphaFadeValue;
 			Color tempColor = GUI.color;
-			tempColor.a = tempAlpha;
+			tempColor.a = alphaFadeValue;
 			GUI.color = tempColor;
 			GUI.DrawTexture(new Rect(0,0, Screen.width, Screen.height), typhoonTexture);
 			if(alphaFadeValue <= 0) {
@@ -406,9 +396,8 @@ public class FPSWalker : MonoBehaviour
 		}
 
 		if(deepInWater) {
-			float tempAlpha = .5f;
 			Color tempColor = GUI.color;
-			tempColor.a = tempAlpha;
+			tempColor.a = .5f;
 			GUI.color = tempColor;
 			GUI.DrawTexture(new Rect(0,0, Screen.width, Screen.height), waterTexture);
 		}
@@ -445,8 +434,8 @@ public class FPSWalker : MonoBehaviour
 			if(!inWater) {
 				inWater = true;
 				grounded = true;
-				this.speed = RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Division", originalSpeed, 2));
-				this.jumpSpeed = RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Subtraction", originalJumpSpeed, 1));
+				this.speed = originalSpeed/2;
+				this.jumpSpeed = originalJumpSpeed - 1;
 				waterObject = hit.gameObject;
 			}
 		}
@@ -497,7 +486,7 @@ public class FPSWalker : MonoBehaviour
 
 	public virtual void RegainPlayerHealth()
 	{
-		healthPoints = RuntimeServices.UnboxSingle(maxHealthPoints);
+		healthPoints = maxHealthPoints;
 		tookHealth = true;
 	}
 	
@@ -619,15 +608,12 @@ public class FPSWalker : MonoBehaviour
 		this.gameObject.SendMessage("SetEnabled", false);
 		cameraObject.SendMessage("SetEnabled", false);
 		
-		int tempY = 10;
-		Vector3 tempAngles;
-		tempAngles = transform.localEulerAngles;
-		tempAngles.y = tempY;		
+		Vector3 tempAngles = transform.localEulerAngles;
+		tempAngles.y = 10;
 		transform.localEulerAngles = tempAngles;
 
-		int tempX = 40;
 		tempAngles = cameraObject.transform.localEulerAngles;
-		tempAngles.x = tempX;
+		tempAngles.x = 40;
 		cameraObject.transform.localEulerAngles = tempAngles;
 	}
 
@@ -750,8 +736,8 @@ public class FPSWalker : MonoBehaviour
 		deepInWater = true;
 		inWater = true;
 		grounded = true;
-		this.speed = RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Division", originalSpeed, 2));
-		this.jumpSpeed = RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Subtraction", originalJumpSpeed, 1));
+		this.speed = originalSpeed/2;
+		this.jumpSpeed = originalJumpSpeed - 1;
 		// The water object is found by name, so the scene must have an object called ActualWater
 		// for the buoyancy check.
 		waterObject = GameObject.Find("ActualWater");
@@ -798,14 +784,14 @@ public class FPSWalker : MonoBehaviour
 	// for ground collisions
 	private bool grounded;
 	private bool ceilinged;
-	private System.Object maxHealthPoints;
+	private float maxHealthPoints;
 	private float ritualBarWidth;
 	private float healthBarWidth;
 	// do time-based functions
 	private float curTime;
 	// store the original ground speed
-	private System.Object originalSpeed;
-	private System.Object originalJumpSpeed;
+	private float originalSpeed;
+	private float originalJumpSpeed;
 	// heavy for when under stone effect given by a ritual
 	private bool heavy;
 	// for ladder objects
