@@ -1,14 +1,10 @@
 using System;
 
-using Boo.Lang.Runtime;
-
 using UnityEngine;
 
 using UnityScript.Lang;
 
 using Array = UnityScript.Lang.Array;
-using Object = UnityEngine.Object;
-using String = System.String;
 
 /// <summary>
 /// Holds the player's items, rituals, sigils, ending and level names, and persists them through
@@ -31,42 +27,42 @@ public class InventoryScript : MonoBehaviour
 
     public AudioClip typhoonFireSound;
 
+    // array describes the inventory
     private Array inventory;
 
+    // array describes the rituals
     private Array rituals;
 
+    // array describes the sigils
     private Array sigils;
 
+    // Inventory Index to cycle thru
     private int inventoryIndex;
 
+    // Quantity of items in inventory
     private int inventorySize;
 
+    // Ritual  index to cycle thru
     private int ritualIndex;
 
+    // Quantity of items in rituals 
     private int ritualSize;
 
-    private String endingType;
+    // used to set endings
+    private string endingType;
 
-    private String nextLevel;
+    // used to determine what level to load next
+    private string nextLevel;
 
-    private String prevLevel;
+    // used to determine what level to load previous
+    private string prevLevel;
 
+    // reload time is 0.5 seconds
     private float reloadTime;
 
+    // lastshot time will determine when a player can shoot
     private float lastShot;
 
-    // array describes the inventory
-    // array describes the rituals
-    // array describes the sigils
-    // Inventory Index to cycle thru
-    // Quantity of items in inventory
-    // Ritual  index to cycle thru
-    // Quantity of items in rituals 
-    // used to set endings
-    // used to determine what level to load next
-    // used to determine what level to load previous
-    // reload time is 0.5 seconds
-    // lastshot time will determine when a player can shoot
     // vars for the line renderer
     private float removeLineTime;
 
@@ -177,12 +173,12 @@ public class InventoryScript : MonoBehaviour
         // not contain commas.
         for (var i = 0; i < this.inventorySize; i++)
         {
-            list = RuntimeServices.op_Addition(list, this.inventory[i]);
+            list += this.inventory[i];
             // The separator test compares against the array length rather than the size counter,
             // so the two must stay equal.
             if (i != this.inventory.length - 1)
             {
-                list = RuntimeServices.op_Addition(list, ",");
+                list += ",";
             }
         }
 
@@ -223,10 +219,10 @@ public class InventoryScript : MonoBehaviour
         var list = string.Empty;
         for (var i = 0; i < this.ritualSize; i++)
         {
-            list = RuntimeServices.op_Addition(list, this.rituals[i]);
+            list += this.rituals[i];
             if (i != this.rituals.length - 1)
             {
-                list = RuntimeServices.op_Addition(list, ",");
+                list += ",";
             }
         }
 
@@ -267,10 +263,10 @@ public class InventoryScript : MonoBehaviour
         var list = string.Empty;
         for (var i = 0; i < this.sigils.length; i++)
         {
-            list = RuntimeServices.op_Addition(list, this.sigils[i]);
+            list += this.sigils[i];
             if (i != this.sigils.length - 1)
             {
-                list = RuntimeServices.op_Addition(list, ",");
+                list += ",";
             }
         }
 
@@ -382,37 +378,28 @@ public class InventoryScript : MonoBehaviour
                 this.SetRitualGraphic();
             }
         }
-        else
+        else if (Input.GetKeyDown("2"))
         {
-            if (Input.GetKeyDown("2"))
+            if (this.ritualSize > 2)
             {
-                if (this.ritualSize > 2)
-                {
-                    this.ritualIndex = 2;
-                    this.SetRitualGraphic();
-                }
+                this.ritualIndex = 2;
+                this.SetRitualGraphic();
             }
-            else
+        }
+        else if (Input.GetKeyDown("3"))
+        {
+            if (this.ritualSize > 3)
             {
-                if (Input.GetKeyDown("3"))
-                {
-                    if (this.ritualSize > 3)
-                    {
-                        this.ritualIndex = 3;
-                        this.SetRitualGraphic();
-                    }
-                }
-                else
-                {
-                    if (Input.GetKeyDown("4"))
-                    {
-                        if (this.ritualSize > 4)
-                        {
-                            this.ritualIndex = 4;
-                            this.SetRitualGraphic();
-                        }
-                    }
-                }
+                this.ritualIndex = 3;
+                this.SetRitualGraphic();
+            }
+        }
+        else if (Input.GetKeyDown("4"))
+        {
+            if (this.ritualSize > 4)
+            {
+                this.ritualIndex = 4;
+                this.SetRitualGraphic();
             }
         }
 
@@ -439,8 +426,7 @@ public class InventoryScript : MonoBehaviour
     {
         // The crosshair is drawn only while the charged rifle is selected, centred with a 9-pixel
         // square.
-        if (RuntimeServices.EqualityOperator
-                (this.inventory[this.inventoryIndex], "chargedRifle"))
+        if ((string) this.inventory[this.inventoryIndex] == "chargedRifle")
         {
             GUI.DrawTexture
                 (new Rect
@@ -451,9 +437,7 @@ public class InventoryScript : MonoBehaviour
 
     public virtual void SetInventoryGraphic()
     {
-        var cur = RuntimeServices.Coerce
-            (this.inventory[this.inventoryIndex], typeof (string));
-        var curItem = (string) cur;
+        var curItem = (string) this.inventory[this.inventoryIndex];
 
         // Null test to avoid error on NextLevel scene
         if (this.inventoryGraphic != null)
@@ -473,9 +457,7 @@ public class InventoryScript : MonoBehaviour
 
     public virtual void SetRitualGraphic()
     {
-        var cur =
-            RuntimeServices.Coerce(this.rituals[this.ritualIndex], typeof (string));
-        var curItem = (string) cur;
+        var curItem = (string) this.rituals[this.ritualIndex];
 
         // Null test to avoid error on NextLevel scene
         if (this.ritualGraphic != null)
@@ -501,14 +483,10 @@ public class InventoryScript : MonoBehaviour
         {
             // Sigil slots are 1-based scene objects, so the sigil at list index 0 goes to the
             // object named Sigil1.
-            var num = x + 1;
-            var cur = RuntimeServices.Coerce
-                (this.sigils[x], typeof (string));
-            var item = (string) cur;
-            var sigImg = GameObject.Find
-                (RuntimeServices.op_Addition("Sigil", num));
+            var item = (string) this.sigils[x];
+            var sigImg = GameObject.Find("Sigil" + (x + 1));
             // Scenes without sigil slots are skipped rather than failing.
-            if ((Object) sigImg != (Object) null)
+            if (sigImg != null)
             {
                 var sig =
                     (GUITexture) sigImg.GetComponent(typeof (GUITexture));
@@ -571,33 +549,22 @@ public class InventoryScript : MonoBehaviour
     /// </summary>
     public virtual void PerformRitual()
     {
-        var curRitual =
-            RuntimeServices.Coerce(this.rituals[this.ritualIndex], typeof (string));
-        var performRitual = (string) curRitual;
+        var performRitual = (string) this.rituals[this.ritualIndex];
         if (performRitual == "davidRitual")
         {
             this.Stoneskin();
         }
-        else
+        else if (performRitual == "wormRitual")
         {
-            if (performRitual == "wormRitual")
-            {
-                this.Energize();
-            }
-            else
-            {
-                if (performRitual == "medusaRitual")
-                {
-                    this.TimeStop();
-                }
-                else
-                {
-                    if (performRitual == "pikemanRitual")
-                    {
-                        this.Typhoon();
-                    }
-                }
-            }
+            this.Energize();
+        }
+        else if (performRitual == "medusaRitual")
+        {
+            this.TimeStop();
+        }
+        else if (performRitual == "pikemanRitual")
+        {
+            this.Typhoon();
         }
     }
 
@@ -625,24 +592,19 @@ public class InventoryScript : MonoBehaviour
 
     public virtual void ProcessInput()
     {
-        object curItem =
-            RuntimeServices.Coerce(this.inventory[this.inventoryIndex], typeof (string));
-        var currentItem = (string) curItem;
+        var currentItem = (string) this.inventory[this.inventoryIndex];
 
         if (currentItem == "taker")
         {
             this.CreateTaker();
         }
+        else if (currentItem == "chargedRifle")
+        {
+            this.FireRifle();
+        }
         else
         {
-            if (currentItem == "chargedRifle")
-            {
-                this.FireRifle();
-            }
-            else
-            {
-                this.CreateAction(currentItem);
-            }
+            this.CreateAction(currentItem);
         }
     }
 
@@ -711,12 +673,9 @@ public class InventoryScript : MonoBehaviour
                 cameraObj.SendMessage("PlaySound", this.typhoonFireSound);
             }
 
-            var p = (GameObject) Instantiate
+            Instantiate
                 (this.typhoon,
-                    new Vector3
-                        (cameraObj.transform.position.x,
-                            cameraObj.transform.position.y,
-                            cameraObj.transform.position.z) +
+                    cameraObj.transform.position +
                     new Vector3(0, -0.01F, 0), this.transform.rotation);
             player.SendMessage("Typhoon");
         }
@@ -772,7 +731,7 @@ public class InventoryScript : MonoBehaviour
             (
                 this.cameraObject.transform.position,
                 this.cameraObject.transform.forward, out hit, 100) &&
-            (DamageTaker)hit.collider.gameObject.GetComponent
+            hit.collider.gameObject.GetComponent
                 (typeof (DamageTaker)) != null)
         {
             hit.collider.gameObject.SendMessage("ApplyDamage", 9999F);
@@ -820,9 +779,5 @@ public class InventoryScript : MonoBehaviour
     public virtual void SetPrevLevel(string lvl)
     {
         this.prevLevel = lvl;
-    }
-
-    public virtual void Main()
-    {
     }
 }
