@@ -46,7 +46,7 @@ namespace UnityScript.Lang
 			for (int i = 0; i < items.Count; i++)
 			{
 				object v = items[i];
-				if (v != null) result.SetValue(Boo.Lang.Runtime.RuntimeServices.Coerce(v, elementType), i);
+				if (v != null) result.SetValue(v, i);
 			}
 			return result;
 		}
