@@ -82,7 +82,6 @@ public class AlienScript : MonoBehaviour {
 			float sqrMaxDistance = maxDistance * maxDistance;
 			Vector3 playerDistance = playerObject.transform.localPosition 
 				- transform.localPosition;
-			Vector3 forwardDirection = transform.TransformDirection(Vector3.forward);
 			float playerAngle = Vector3.Angle(transform.forward, playerDistance);
 			// The player must be within povAngle of its facing, inside maxDistance, and
 			// unobstructed before it attacks.

@@ -76,8 +76,6 @@ public class BasicAIScript : MonoBehaviour {
 			float sqrMaxDistance = maxDistance * maxDistance;
 			Vector3 playerDistance = 
 				playerObject.transform.position - transform.position;
-			Vector3 forwardDirection = 
-				transform.TransformDirection(Vector3.forward);
 			float playerAngle = 
 				Vector3.Angle(transform.forward, playerDistance);
 			bool playerPOV = Mathf.Abs(playerAngle) < povAngle;

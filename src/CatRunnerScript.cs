@@ -73,8 +73,6 @@ public class CatRunnerScript : MonoBehaviour {
 			
 			Vector3 vectorToPlayer = playerObject.transform.localPosition - transform.localPosition;
 			
-			Vector3 dirFwd = transform.TransformDirection(Vector3.forward);
-			
 			// Vector3.Angle is never negative, so Abs changes nothing. The full cone width is
 			// twice povAngle.
 			float playerToGuardAngle = Vector3.Angle(transform.forward, vectorToPlayer);
