@@ -38,7 +38,6 @@ public class BatBomberScript : MonoBehaviour {
 
 	public void Update () {
 		float speedAux = speed;
-		Vector3 targetVelocity = new Vector3();
 		Vector3 direction = playerObject.transform.localPosition 
 			- transform.localPosition;
 		if (attacking) {
@@ -99,7 +98,6 @@ public class BatBomberScript : MonoBehaviour {
 				}
 			}
 		}
-		targetVelocity = transform.forward;
 		if (attacking) {
 			Vector3 position = transform.position;
 			// Attacks 3 units above the player's height.

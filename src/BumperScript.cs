@@ -50,8 +50,6 @@ public class BumperScript : MonoBehaviour {
 	*/
 	void MainCycle () {
 		float calculatedSpeed = speed;
-		Vector3 direction = new Vector3 ();
-		
 		Vector3 vectorToPlayer = playerObject.transform.localPosition - transform.localPosition;
 		
 		// foundPlayer uses maxDistance but keepChasing uses maxDistance+1, so a charge that has
@@ -83,7 +81,6 @@ public class BumperScript : MonoBehaviour {
 		}	
 		
 		//stay facing forward randomly
-		direction = transform.forward;
 		
 		// The public wanderTime is used as the countdown itself, and the private wander keeps the
 		// period taken from it in Start.
