@@ -62,11 +62,9 @@ public class BumperScript : MonoBehaviour {
 		// player at or below its y never counts.
 		bool playerOnSameHeight = (playerObject.transform.position.y) > transform.position.y ? playerObject.transform.position.y < transform.position.y+6 : false;
 
-		Vector3 horizontalPlayer;
-		
 		//keep charging until you lose the player
 		if(attacking) {
-			horizontalPlayer = playerObject.transform.position;
+			Vector3 horizontalPlayer = playerObject.transform.position;
 			horizontalPlayer.y = transform.position.y;
 			
 			transform.LookAt(horizontalPlayer);
@@ -99,19 +97,15 @@ public class BumperScript : MonoBehaviour {
 				
 				transform.rotation = Random.rotation;
 				
-				var tempX = x;
-				
 				var hack = transform.rotation;
 				
-				hack.x = tempX;
+				hack.x = x;
 				
 				transform.rotation = hack;
 				
-				var tempZ = z;
-				
 				var hack2 = transform.rotation;
 				
-				hack2.z = tempZ;
+				hack2.z = z;
 				
 				transform.rotation = hack2;	
 			}
