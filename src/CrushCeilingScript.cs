@@ -24,10 +24,8 @@ public class CrushCeilingScript : MonoBehaviour {
 		if(crushing)
 		{
 			// Moves only after Kill, at speed units per second, and never stops on its own.
-			float newY = transform.position.y - speed * Time.deltaTime;
-			
 			Vector3 newPosition = transform.position;
-			newPosition.y = newY;
+			newPosition.y -= speed * Time.deltaTime;
 			transform.position = newPosition;		
 		        
 			// Half the ceiling's y scale is the gap below its centre.
