@@ -54,8 +54,8 @@ public class CatRunnerScript : MonoBehaviour {
 	            if (currentWaypoint >= waypoints.Length - 1)
 	            {
 					//spawn the helper
-					GameObject helperClone = GameObject.Find("CatHelper");
-					helperClone.SendMessage("Activate");
+					GameObject helper = GameObject.Find("CatHelper");
+					helper.SendMessage("Activate");
 										
 					Destroy(gameObject);
 					
