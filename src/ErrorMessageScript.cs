@@ -91,27 +91,24 @@ public class ErrorMessageScript : MonoBehaviour
 
     public virtual void TransportPlayer()
     {
-        var x = transportX[transportIndex];
         var playerPosition = playerObject.transform.position;
-        playerPosition.x = x;
+        playerPosition.x = transportX[transportIndex];
         playerObject.transform.position = playerPosition;
-        var z = transportZ[transportIndex];
         playerPosition = playerObject.transform.position;
-        playerPosition.z = z;
+        playerPosition.z = transportZ[transportIndex];
         playerObject.transform.position = playerPosition;
         // A negative R value leaves the player's rotation unchanged for that spot.
         if (transportR[transportIndex] >= 0)
         {
-            var r = transportR[transportIndex];
             var rotation = playerObject.transform.rotation.eulerAngles;
             // R is the yaw in degrees.
-            rotation.y = r;
+            rotation.y = transportR[transportIndex];
             playerObject.transform.rotation = Quaternion.Euler(rotation);
         }
 
         // Clears camera pitch so the player looks level after each move.
-        var position = playerObject.transform.Find("Main Camera").transform.rotation.eulerAngles;
-        position.x = 0;
-        playerObject.transform.Find("Main Camera").transform.rotation = Quaternion.Euler(position);
+        var cameraAngles = playerObject.transform.Find("Main Camera").transform.rotation.eulerAngles;
+        cameraAngles.x = 0;
+        playerObject.transform.Find("Main Camera").transform.rotation = Quaternion.Euler(cameraAngles);
     }
 }
