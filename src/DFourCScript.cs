@@ -121,11 +121,9 @@ public class DFourCScript : MonoBehaviour
 		else
 		{
 		
-			GameObject projectileObject;
-		
 			if (shooting)
 			{
-				projectileObject = (GameObject)Instantiate(projectile, new Vector3(transform.position.x, transform.position.y, transform.position.z), transform.rotation);
+				GameObject projectileObject = (GameObject)Instantiate(projectile, new Vector3(transform.position.x, transform.position.y, transform.position.z), transform.rotation);
 				Physics.IgnoreCollision(projectileObject.collider, collider);
 				shooting = false;
 			}
@@ -167,10 +165,8 @@ public class DFourCScript : MonoBehaviour
 	{
 		Vector3 plrPos = playerObject.transform.position;
 		// Lifts the enemy above the player's head before facing them with a level look direction.
-		float y = playerObject.transform.position.y + playerObject.transform.localScale.y + 1f;
-		
 		Vector3 newPos = transform.position;
-		newPos.y = y;
+		newPos.y = playerObject.transform.position.y + playerObject.transform.localScale.y + 1f;
 		transform.position = newPos;
 		plrPos.y = transform.position.y;
 		transform.LookAt(plrPos);
@@ -181,15 +177,15 @@ public class DFourCScript : MonoBehaviour
 	/// </summary>
 	public virtual void FaceRandomDirection()
 	{
-	float newRotX = transform.rotation.x;
-		float newRotZ = transform.rotation.z;
+	float oldRotX = transform.rotation.x;
+		float oldRotZ = transform.rotation.z;
 		transform.rotation = Random.rotation;
 		
 		Quaternion transRot = transform.rotation;
-		transRot.x = newRotX;
+		transRot.x = oldRotX;
 		transform.rotation = transRot;
 		transRot = transform.rotation;
-		transRot.z = newRotZ;
+		transRot.z = oldRotZ;
 		transform.rotation = transRot;
 	}
 	
