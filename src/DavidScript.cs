@@ -123,9 +123,9 @@ public class DavidScript : MonoBehaviour
 			    if (hitPoints <= 0) {
 			    	// On death the object named "Head" is shown and made collidable before the
 			    	// boss is removed.
-			    	GameObject cuck = GameObject.Find("Head");
-			    	cuck.renderer.enabled = true;
-			    	cuck.collider.enabled = true;
+			    	GameObject head = GameObject.Find("Head");
+			    	head.renderer.enabled = true;
+			    	head.collider.enabled = true;
 			    	GameObject.Destroy(gameObject);
 			    }
 				wasHit = hitPause;
