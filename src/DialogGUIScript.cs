@@ -8,8 +8,8 @@ public class DialogGUIScript : MonoBehaviour
 		if (guiText != null) {
             // Puts the caption 256 pixels above the bottom of the screen, since the offset is
             // measured from the center.
-            Vector2 m = guiText.pixelOffset; int v = ((-1*Screen.height/2) + 256);
-            m.y = v;
+            Vector2 m = guiText.pixelOffset;
+            m.y = (-1*Screen.height/2) + 256;
             guiText.pixelOffset = m;
        }
 	}
