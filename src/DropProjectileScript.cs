@@ -35,19 +35,16 @@ public class DropProjectileScript : MonoBehaviour
 		// Projectiles pass through the object named "BatBomber".
 		if (collision.gameObject.name == "BatBomber")	
 		    Physics.IgnoreCollision(collision.collider, collider);
-		else 
+		else if (collision.gameObject.tag == "Player")
 		{
-		if (collision.gameObject.tag == "Player")
+			// The squared-speed test is never false, so any projectile touching the player
+			// deals damage and is destroyed.
+			if (type == "shoot" || rigidbody.velocity.sqrMagnitude >= 0)
 			{
-				// The squared-speed test is never false, so any projectile touching the player
-				// deals damage and is destroyed.
-				if (type == "shoot" || rigidbody.velocity.sqrMagnitude >= 0)						
-				{
-		   	   		collision.gameObject.SendMessage("ApplyPlayerDamage", damage);
-		            GameObject.Destroy(gameObject);
-		   	   }
-   	   	    } else
-   	   	       if (type == "shoot") GameObject.Destroy(gameObject);
-		}
+				collision.gameObject.SendMessage("ApplyPlayerDamage", damage);
+				GameObject.Destroy(gameObject);
+			}
+		} else
+		    if (type == "shoot") GameObject.Destroy(gameObject);
 	}
 }
