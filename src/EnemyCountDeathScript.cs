@@ -28,7 +28,7 @@ public class EnemyCountDeathScript : MonoBehaviour
 		   // With checkIfKilled, only objects whose DamageTaker has no hit points left are
 		   // counted; other removals are not.
 		   if (!checkIfKilled || checkIfKilled 
-		       && (DamageTaker)gameObject.GetComponent(typeof(DamageTaker)) != null 
+		       && gameObject.GetComponent(typeof(DamageTaker)) != null 
 		       && !(((DamageTaker)gameObject.GetComponent(typeof(DamageTaker))).getHitPoints() > 0))
 			    counter.SendMessage("SubtractEnemy");
 		}
