@@ -46,9 +46,7 @@ public class FadeOutScript : MonoBehaviour
 			if(alphaFadeValue >= 1 && !this.audio.isPlaying)
 			{
 				// Get the current Sword Hand to set the previous level
-				GameObject swordHand;
-			
-				swordHand = GameObject.Find("SwordHand");
+				GameObject swordHand = GameObject.Find("SwordHand");
 				
 				if(nextLevel != "")
 				{
@@ -59,9 +57,7 @@ public class FadeOutScript : MonoBehaviour
 					
 					Application.LoadLevel(nextLevel);
 				} else if(continueController == true) {
-					string nextLevel2 = (swordHand.GetComponent(typeof(InventoryScript)) as InventoryScript).GetNextLevel();
-					
-					Application.LoadLevel(nextLevel2);
+					Application.LoadLevel((swordHand.GetComponent(typeof(InventoryScript)) as InventoryScript).GetNextLevel());
 				} else {
 					Application.Quit();
 				}
