@@ -38,15 +38,11 @@ public class FadeInScript : MonoBehaviour
 	
 		if(level == "Castle")
 		{
-			GameObject Geodes;
-			GameObject Marker2;
-			GameObject Marker3;
-					
-			Geodes = GameObject.Find("castle_flr_2");
+			GameObject floor2 = GameObject.Find("castle_flr_2");
 			// Only the object and its direct children are hidden; deeper descendants keep their
 			// renderers.
-			Geodes.renderer.enabled = false;
-			foreach (Transform child2 in Geodes.transform) 
+			floor2.renderer.enabled = false;
+			foreach (Transform child2 in floor2.transform) 
 			{
 				if(child2.renderer != null)
 				{
@@ -54,9 +50,9 @@ public class FadeInScript : MonoBehaviour
 				}
 			}
 			
-			Marker2 = GameObject.Find("castle_flr_1");
-			Marker2.renderer.enabled = false;
-			foreach (Transform child3 in Marker2.transform) 
+			GameObject floor1 = GameObject.Find("castle_flr_1");
+			floor1.renderer.enabled = false;
+			foreach (Transform child3 in floor1.transform) 
 			{
 				if(child3.renderer != null)
 				{
@@ -64,9 +60,9 @@ public class FadeInScript : MonoBehaviour
 				}
 			}
 						
-			Marker3 = GameObject.Find("castle_flr_0");
-			Marker3.renderer.enabled = false;
-			foreach (Transform child4 in Marker3.transform) 
+			GameObject floor0 = GameObject.Find("castle_flr_0");
+			floor0.renderer.enabled = false;
+			foreach (Transform child4 in floor0.transform) 
 			{
 				if(child4.renderer != null)
 				{
@@ -74,9 +70,7 @@ public class FadeInScript : MonoBehaviour
 				}
 			}
 		} else if(level == "Labyrinth") {
-			GameObject Extra;
-			
-			Extra = GameObject.Find("labyrinth_1b");
+			GameObject Extra = GameObject.Find("labyrinth_1b");
 			Extra.renderer.enabled = false;
 			foreach (Transform child2 in Extra.transform) 
 			{
@@ -86,9 +80,7 @@ public class FadeInScript : MonoBehaviour
 				}
 			}
 		} else if(level == "Church") {
-			GameObject Extra;
-			
-			Extra = GameObject.Find("church_bottom");
+			GameObject Extra = GameObject.Find("church_bottom");
 			Extra.renderer.enabled = false;
 			foreach (Transform child2 in Extra.transform) 
 			{
@@ -98,14 +90,9 @@ public class FadeInScript : MonoBehaviour
 				}
 			}			
 		} else if(level == "Tower") {
-			GameObject Mall2;
-			GameObject Mall3;
-			GameObject Mall4;
-			GameObject Mall5;
-					
-			Mall2 = GameObject.Find("tower_3");
-			Mall2.renderer.enabled = false;
-			foreach (Transform child2 in Mall2.transform) 
+			GameObject tower3 = GameObject.Find("tower_3");
+			tower3.renderer.enabled = false;
+			foreach (Transform child2 in tower3.transform) 
 			{
 				if(child2.renderer != null)
 				{
@@ -113,9 +100,9 @@ public class FadeInScript : MonoBehaviour
 				}
 			}
 			
-			Mall3 = GameObject.Find("tower_4");
-			Mall3.renderer.enabled = false;
-			foreach (Transform child3 in Mall3.transform) 
+			GameObject tower4 = GameObject.Find("tower_4");
+			tower4.renderer.enabled = false;
+			foreach (Transform child3 in tower4.transform) 
 			{
 				if(child3.renderer != null)
 				{
@@ -123,9 +110,9 @@ public class FadeInScript : MonoBehaviour
 				}
 			}
 			
-			Mall4 = GameObject.Find("tower_5");
-			Mall4.renderer.enabled = false;
-			foreach (Transform child4 in Mall4.transform) 
+			GameObject tower5 = GameObject.Find("tower_5");
+			tower5.renderer.enabled = false;
+			foreach (Transform child4 in tower5.transform) 
 			{
 				if(child4.renderer != null)
 				{
@@ -133,9 +120,9 @@ public class FadeInScript : MonoBehaviour
 				}
 			}
 			
-			Mall5 = GameObject.Find("tower_6");
-			Mall5.renderer.enabled = false;
-			foreach (Transform child5 in Mall5.transform) 
+			GameObject tower6 = GameObject.Find("tower_6");
+			tower6.renderer.enabled = false;
+			foreach (Transform child5 in tower6.transform) 
 			{
 				if(child5.renderer != null)
 				{
@@ -143,10 +130,7 @@ public class FadeInScript : MonoBehaviour
 				}
 			}
 		} else if(level == "Promontory"){
-			GameObject SwordHand;
-			
-			SwordHand = GameObject.Find("SwordHand");
-			SwordHand.SendMessage("AlternateEnding");
+			GameObject.Find("SwordHand").SendMessage("AlternateEnding");
 		} else if(level == "StationIsland"){
 			// The player is only placed here when arriving from SunkenShip; other arrivals keep
 			// the scene's start position.
