@@ -2,8 +2,6 @@ using System;
 
 using UnityEngine;
 
-using Object = UnityEngine.Object;
-
 /// <summary>
 /// Pressure plate that sinks while weighted, opens the front door, and springs back up to close it
 /// after downTime seconds.
@@ -76,9 +74,5 @@ public class HeavyScript : MonoBehaviour
             obj = GameObject.Find("Frontdoor");
             obj.SendMessage("OpenDoor");
         }
-    }
-
-    public virtual void Main()
-    {
     }
 }

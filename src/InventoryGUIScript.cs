@@ -2,8 +2,6 @@ using System;
 
 using UnityEngine;
 
-using Object = UnityEngine.Object;
-
 [Serializable]
 public class InventoryGUIScript : MonoBehaviour
 {
@@ -24,9 +22,5 @@ public class InventoryGUIScript : MonoBehaviour
             inset.x = newX;
             this.guiTexture.pixelInset = inset;
         }
-    }
-
-    public virtual void Main()
-    {
     }
 }

@@ -2,8 +2,6 @@ using System;
 
 using UnityEngine;
 
-using Object = UnityEngine.Object;
-
 [Serializable]
 public class KnifeTileScript : MonoBehaviour
 {
@@ -42,9 +40,5 @@ public class KnifeTileScript : MonoBehaviour
             door = GameObject.Find("Tiledoor");
             Destroy(door);
         }
-    }
-
-    public virtual void Main()
-    {
     }
 }

@@ -2,9 +2,6 @@ using System;
 
 using UnityEngine;
 
-using Object = UnityEngine.Object;
-using String = System.String;
-
 [Serializable]
 public class LadderScript : MonoBehaviour
 {
@@ -30,9 +27,5 @@ public class LadderScript : MonoBehaviour
         {
             collision.gameObject.SendMessage("LadderUncollide");
         }
-    }
-
-    public virtual void Main()
-    {
     }
 }
