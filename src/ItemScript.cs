@@ -2,16 +2,13 @@ using System;
 
 using UnityEngine;
 
-using Object = UnityEngine.Object;
-using String = System.String;
-
 [Serializable]
 public class ItemScript : MonoBehaviour
 {
     /// <summary>
     /// Defaults to a sword that is destroyed when taken.
     /// </summary>
-    public String itemType;
+    public string itemType;
 
     public bool destroyOnTake;
 
@@ -97,9 +94,5 @@ public class ItemScript : MonoBehaviour
                 Destroy(this.gameObject);
             }
         }
-    }
-
-    public virtual void Main()
-    {
     }
 }

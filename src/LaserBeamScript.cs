@@ -2,9 +2,6 @@ using System;
 
 using UnityEngine;
 
-using Object = UnityEngine.Object;
-using String = System.String;
-
 /// <summary>
 /// Laser projectile that travels along +z, damages the player on contact and knocks them back,
 /// capped at resetZ.
@@ -96,9 +93,5 @@ public class LaserBeamScript : MonoBehaviour
         }
 
         Destroy(this.gameObject);
-    }
-
-    public virtual void Main()
-    {
     }
 }

@@ -2,8 +2,6 @@ using System;
 
 using UnityEngine;
 
-using Object = UnityEngine.Object;
-
 /// <summary>
 /// Turret that patrols along x, reversing on any collision, and fires a projectile every shootTime
 /// seconds.
@@ -69,9 +67,5 @@ public class LaserGunScript : MonoBehaviour
     public virtual void OnCollisionEnter(Collision collision)
     {
         this.moveDirection = -1 * this.moveDirection;
-    }
-
-    public virtual void Main()
-    {
     }
 }

@@ -2,7 +2,6 @@ using System;
 
 using UnityEngine;
 
-using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
 
 /// <summary>
@@ -192,9 +191,5 @@ public class LavaMummyScript : MonoBehaviour
                         this.transform.position.z),
                 this.transform.rotation);
         Physics.IgnoreCollision(newObj.collider, this.collider);
-    }
-
-    public virtual void Main()
-    {
     }
 }
