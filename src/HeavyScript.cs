@@ -35,16 +35,12 @@ public class HeavyScript : MonoBehaviour
             if (this.lastTime >= this.downTime)
             {
                 this.toggle = false;
-                GameObject obj;
                 // Rises by the same amount it sank in Activate, so the plate returns to its
                 // original height.
-                var newY = this.transform.position.y +
-                           (this.transform.localScale.y - 0.01F);
                 var position = this.transform.position;
-                position.y = newY;
+                position.y += this.transform.localScale.y - 0.01F;
                 this.transform.position = position;
-                obj = GameObject.Find("Frontdoor");
-                obj.SendMessage("Close");
+                GameObject.Find("Frontdoor").SendMessage("Close");
             }
         }
     }
@@ -64,15 +60,11 @@ public class HeavyScript : MonoBehaviour
         {
             this.toggle = true;
             this.lastTime = 0;
-            GameObject obj;
             // Sinks by almost its full height; the 0.01 margin keeps a sliver above the floor.
-            var newY = this.transform.position.y -
-                       (this.transform.localScale.y - 0.01F);
             var position = this.transform.position;
-            position.y = newY;
+            position.y -= this.transform.localScale.y - 0.01F;
             this.transform.position = position;
-            obj = GameObject.Find("Frontdoor");
-            obj.SendMessage("OpenDoor");
+            GameObject.Find("Frontdoor").SendMessage("OpenDoor");
         }
     }
 }

@@ -17,9 +17,8 @@ public class InventoryGUIScript : MonoBehaviour
     {
         if (this.guiTexture != null)
         {
-            var newX = Screen.width - this.guiTexture.pixelInset.width;
             var inset = this.guiTexture.pixelInset;
-            inset.x = newX;
+            inset.x = Screen.width - inset.width;
             this.guiTexture.pixelInset = inset;
         }
     }

@@ -30,15 +30,11 @@ public class KnifeTileScript : MonoBehaviour
             this.toggle = true;
             Destroy(this.rigidbody);
 
-            GameObject door;
             // Raises the tile by almost its own height, so it sits just above its start.
-            var newY = this.transform.position.y +
-                       (this.transform.localScale.y - 0.01F);
             var position = this.transform.position;
-            position.y = newY;
+            position.y += this.transform.localScale.y - 0.01F;
             this.transform.position = position;
-            door = GameObject.Find("Tiledoor");
-            Destroy(door);
+            Destroy(GameObject.Find("Tiledoor"));
         }
     }
 }

@@ -37,10 +37,8 @@ public class LaserBeamScript : MonoBehaviour
     {
         // Moves the spawn point forward by half the beam's length, so the beam starts ahead of its
         // origin.
-        var newZ = this.transform.position.z +
-                   this.transform.localScale.z / 2;
         var position = this.transform.position;
-        position.z = newZ;
+        position.z += this.transform.localScale.z / 2;
         this.transform.position = position;
     }
 
@@ -79,16 +77,14 @@ public class LaserBeamScript : MonoBehaviour
         // check if they are trying to get out of bounds and stop that x)
         if (playerObject.transform.position.z + this.knockback > this.resetZ)
         {
-            var clampedZ = this.resetZ;
             var clampedPosition = playerObject.transform.position;
-            clampedPosition.z = clampedZ;
+            clampedPosition.z = this.resetZ;
             playerObject.transform.position = clampedPosition;
         }
         else
         {
-            var pushedZ = playerObject.transform.position.z + this.knockback;
             var pushedPosition = playerObject.transform.position;
-            pushedPosition.z = pushedZ;
+            pushedPosition.z += this.knockback;
             playerObject.transform.position = pushedPosition;
         }
 
