@@ -37,56 +37,35 @@ public class ItemScript : MonoBehaviour
                 var fader = GameObject.Find("OutroController");
                 fader.SendMessage("FadeEnable");
             }
+            else if (this.itemType == "davidRitual")
+            {
+                player.SendMessage("AddRitual", this.itemType);
+            }
+            else if (this.itemType == "wormRitual")
+            {
+                player.SendMessage("AddRitual", this.itemType);
+            }
+            else if (this.itemType == "medusaRitual")
+            {
+                player.SendMessage("AddRitual", this.itemType);
+            }
+            else if (this.itemType == "pikemanRitual")
+            {
+                player.SendMessage("AddRitual", this.itemType);
+            }
+            // Any type starting with "sigil" counts as a sigil.
+            else if (this.itemType.StartsWith("sigil"))
+            {
+                player.SendMessage("AddSigil", this.itemType);
+            }
+            // Ice cream heals at once and is never stored.
+            else if (this.itemType == "iceCream")
+            {
+                player.SendMessageUpwards("RegainPlayerHealth");
+            }
             else
             {
-                if (this.itemType == "davidRitual")
-                {
-                    player.SendMessage("AddRitual", this.itemType);
-                }
-                else
-                {
-                    if (this.itemType == "wormRitual")
-                    {
-                        player.SendMessage("AddRitual", this.itemType);
-                    }
-                    else
-                    {
-                        if (this.itemType == "medusaRitual")
-                        {
-                            player.SendMessage("AddRitual", this.itemType);
-                        }
-                        else
-                        {
-                            if (this.itemType == "pikemanRitual")
-                            {
-                                player.SendMessage("AddRitual", this.itemType);
-                            }
-                            else
-                            {
-                                // Any type starting with "sigil" counts as a sigil.
-                                if (this.itemType.StartsWith("sigil"))
-                                {
-                                    player.SendMessage
-                                        ("AddSigil", this.itemType);
-                                }
-                                else
-                                {
-                                    // Ice cream heals at once and is never stored.
-                                    if (this.itemType == "iceCream")
-                                    {
-                                        player.SendMessageUpwards
-                                            ("RegainPlayerHealth");
-                                    }
-                                    else
-                                    {
-                                        player.SendMessage
-                                            ("AddInventory", this.itemType);
-                                    }
-                                }
-                            }
-                        }
-                    }
-                }
+                player.SendMessage("AddInventory", this.itemType);
             }
 
             if (this.destroyOnTake)
