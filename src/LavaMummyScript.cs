@@ -66,13 +66,10 @@ public class LavaMummyScript : MonoBehaviour
             collision.gameObject.SendMessageUpwards
                 ("ApplyPlayerDamage", this.damage);
         }
-        else
+        // While chasing, bumping a wall does not turn the mummy around.
+        else if (!this.attacking)
         {
-            // While chasing, bumping a wall does not turn the mummy around.
-            if (!this.attacking)
-            {
-                this.transform.forward = -1 * this.transform.forward;
-            }
+            this.transform.forward = -1 * this.transform.forward;
         }
     }
 
@@ -81,15 +78,14 @@ public class LavaMummyScript : MonoBehaviour
     {
         var hit = new RaycastHit();
         var speed = this.speed;
-        var direction = new Vector3();
         if (this.attacking)
         {
             // we dont want to follow the player in the y axis
-            var temporary = this.playerObject.transform.position;
-            temporary.y = this.transform.position.y;
-            this.transform.LookAt(temporary);
-            direction = this.playerObject.transform.localPosition -
-                        this.transform.localPosition;
+            var playerPoint = this.playerObject.transform.position;
+            playerPoint.y = this.transform.position.y;
+            this.transform.LookAt(playerPoint);
+            var direction = this.playerObject.transform.localPosition -
+                            this.transform.localPosition;
             // Chasing stops only beyond twice maxDistance, e.g. 60 units when maxDistance is 30;
             // the threshold is squared.
             if (direction.sqrMagnitude >
@@ -115,7 +111,7 @@ public class LavaMummyScript : MonoBehaviour
                         // in between.
                         if (hit.collider.gameObject == this.playerObject)
                         {
-                            var newObj = (GameObject) Instantiate
+                            var newProjectile = (GameObject) Instantiate
                                 (this.projectile,
                                     new Vector3
                                         (this.transform.position.x,
@@ -123,7 +119,7 @@ public class LavaMummyScript : MonoBehaviour
                                             this.transform.position.z),
                                     this.transform.rotation);
                             Physics.IgnoreCollision
-                                (newObj.collider, this.collider);
+                                (newProjectile.collider, this.collider);
                         }
                     }
                 }
@@ -133,12 +129,9 @@ public class LavaMummyScript : MonoBehaviour
         {
             var sqrMaxDistance = this.maxDistance * this.maxDistance;
 
-            // obtain direction + angle
+            // obtain direction
             var relDirection = this.playerObject.transform.localPosition -
                                this.transform.localPosition;
-            var forward = this.transform.TransformDirection(Vector3.forward);
-            var angle =
-                Vector3.Angle(this.transform.forward, relDirection);
 
             // conditions
             var withinMaxDist =
@@ -185,11 +178,11 @@ public class LavaMummyScript : MonoBehaviour
     /// </summary>
     public virtual void ApplyDamage(float damage)
     {
-        var newObj = (GameObject) Instantiate
+        var newProjectile = (GameObject) Instantiate
             (this.projectile, new Vector3
                     (this.transform.position.x, this.transform.position.y,
                         this.transform.position.z),
                 this.transform.rotation);
-        Physics.IgnoreCollision(newObj.collider, this.collider);
+        Physics.IgnoreCollision(newProjectile.collider, this.collider);
     }
 }
