@@ -54,13 +54,13 @@ public class LaserGunScript : MonoBehaviour
         if (this.shootTime <= 0)
         {
             this.shootTime = this.shoot;
-            var newObj = (GameObject) Instantiate
+            var newProjectile = (GameObject) Instantiate
                 (this.projectile,
                     new Vector3
                         (this.transform.position.x, this.transform.position.y,
                             this.transform.position.z), Quaternion.identity);
             // Stops the new projectile from colliding with the gun that fired it.
-            Physics.IgnoreCollision(newObj.collider, this.collider);
+            Physics.IgnoreCollision(newProjectile.collider, this.collider);
         }
     }
 
