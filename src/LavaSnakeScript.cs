@@ -30,8 +30,7 @@ public class LavaSnakeScript : MonoBehaviour {
 	// Update is called once per frame
 	public virtual void Update () 
 	{
-		FPSWalker fpsWalker;
-		fpsWalker = (FPSWalker)playerObject.GetComponent(typeof(FPSWalker));
+		FPSWalker fpsWalker = (FPSWalker)playerObject.GetComponent(typeof(FPSWalker));
 		if (!fpsWalker.IsTimeStopped())
 			MainCycle();
 		else
@@ -60,8 +59,7 @@ public class LavaSnakeScript : MonoBehaviour {
 			RaycastHit hit = new RaycastHit();
 			if (Physics.Raycast(transform.position, playerVector, out hit) && hit.collider.gameObject == playerObject)
 			{
-				GameObject attack;
-				attack = (GameObject)Instantiate(projectile, new Vector3(transform.position.x, transform.position.y, transform.position.z), transform.rotation);
+				GameObject attack = (GameObject)Instantiate(projectile, new Vector3(transform.position.x, transform.position.y, transform.position.z), transform.rotation);
 				// Keeps the new projectile from colliding with the snake that spawned it.
 				Physics.IgnoreCollision(attack.collider, collider);
 			}

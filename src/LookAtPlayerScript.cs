@@ -17,8 +17,7 @@ public class LookAtPlayerScript : MonoBehaviour {
 	{
 		if (toggle)
 		{
-			FPSWalker fpsWalker;
-			fpsWalker = (FPSWalker)playerObject.GetComponent(typeof(FPSWalker));
+			FPSWalker fpsWalker = (FPSWalker)playerObject.GetComponent(typeof(FPSWalker));
 			if (!fpsWalker.IsTimeStopped())
 			{
 				Vector3 playerPoint = playerObject.transform.position;
