@@ -33,10 +33,10 @@ public class LivingRockScript : MonoBehaviour {
 			// Looks for a rock tagged "rockTag" that is closer to the player than this one is.
 			foreach (GameObject rock in GameObject.FindGameObjectsWithTag("rockTag"))
 			{
-				float options = Vector3.Distance(rock.transform.position, playerObject.transform.position);
-				if (options < distance)
+				float rockDistance = Vector3.Distance(rock.transform.position, playerObject.transform.position);
+				if (rockDistance < distance)
 				{
-					distance = options;
+					distance = rockDistance;
 					closest = rock;
 				}
 			}
@@ -64,8 +64,7 @@ public class LivingRockScript : MonoBehaviour {
 						// fires about every 10 seconds in range.
 						shootTime = shoot;
 						
-						GameObject cubeAttack;
-						cubeAttack = (GameObject)Instantiate(
+						GameObject cubeAttack = (GameObject)Instantiate(
 						     projectile, 
 						     new Vector3(transform.position.x, 
 						                 transform.position.y + transform.localScale.y, 
