@@ -21,10 +21,9 @@ public class ReflectionScript : MonoBehaviour
 		// The reflection follows the player's x only while it is strictly between the two limits;
 		// outside them it stays where it last was.
 		if (playerObject.transform.position.x > leftLimit && playerObject.transform.position.x < rightLimit) {
-			var temp2 = playerObject.transform.position.x;
-			var temp3 = transform.position;
-			temp3.x = temp2;
-			transform.position = temp3;
+			var position = transform.position;
+			position.x = playerObject.transform.position.x;
+			transform.position = position;
 		}
 	}
 	
