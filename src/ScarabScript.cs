@@ -22,10 +22,9 @@ public class ScarabScript : MonoBehaviour
 		// topY keeps the placed height; the body then sinks by its y scale plus 0.1 so it can rise
 		// back out of the ground.
 		topY = transform.position.y;
-		var temp3 = transform.position.y - (transform.localScale.y + 0.1f);
-		var temp4 = transform.position;
-		temp4.y = temp3;
-		transform.position = temp4;
+		var position = transform.position;
+		position.y -= transform.localScale.y + 0.1f;
+		transform.position = position;
 		playerObject = GameObject.Find("Player");
 		lunge = lungeTime;
 	}
@@ -44,52 +43,43 @@ public class ScarabScript : MonoBehaviour
 	{
 		// Three states: dormant underground, rising, then active chasing and lunging.
 		if (inactive == false && rising == false) {
-			float tSpeed = speed;
-			Vector3 tForward = new Vector3();
 			// While lunging it keeps its heading so the jump is not steered mid-air.
 			if (lunging == false) {
 				Vector3 lookAt = playerObject.transform.position;
 				lookAt.y = transform.position.y;
 				transform.LookAt(lookAt);
 			}
-			tForward = transform.forward;
 			// When the timer runs out, vertical velocity becomes jumpSpeed and horizontal velocity
 			// becomes speed along forward; the timer stays spent until a collision rearms it.
 			if (lungeTime > 0) {
 				lungeTime -= Time.deltaTime;
 				if (lungeTime <= 0) {
 					lunging = true;
-					var temp5 = jumpSpeed;
-					var temp6 = rigidbody.velocity;
-					temp6.y = temp5;
-					rigidbody.velocity = temp6;
-					Vector3 tVelocity = tSpeed * transform.forward;
-					var temp7 = tVelocity.x;
-					var temp8 = rigidbody.velocity;
-					temp8.x = temp7;
-					rigidbody.velocity = temp8;
-					var temp9 = (rigidbody.velocity.y + tVelocity.y);
-					var temp10 = rigidbody.velocity;
-					temp10.y = temp9;
-					rigidbody.velocity = temp10;
-					var temp11 = tVelocity.z;
-					var temp12 = rigidbody.velocity;
-					temp12.z = temp11;
-					rigidbody.velocity = temp12;
+					var velocity = rigidbody.velocity;
+					velocity.y = jumpSpeed;
+					rigidbody.velocity = velocity;
+					Vector3 tVelocity = speed * transform.forward;
+					velocity = rigidbody.velocity;
+					velocity.x = tVelocity.x;
+					rigidbody.velocity = velocity;
+					velocity = rigidbody.velocity;
+					velocity.y += tVelocity.y;
+					rigidbody.velocity = velocity;
+					velocity = rigidbody.velocity;
+					velocity.z = tVelocity.z;
+					rigidbody.velocity = velocity;
 				}
 			}
 		} else if (rising == true) {
-			var temp13 = (transform.position.y + riseSpeed);
-			var temp14 = transform.position;
-			temp14.y = temp13;
-			transform.position = temp14;
+			var position = transform.position;
+			position.y += riseSpeed;
+			transform.position = position;
 			// On reaching topY it is clamped there and only then gets a rotation-frozen Rigidbody,
 			// so physics cannot act during the rise.
 			if (transform.position.y > topY) {
-				var temp15 = topY;
-				var temp16 = transform.position;
-				temp16.y = temp15;
-				transform.position = temp16;
+				position = transform.position;
+				position.y = topY;
+				transform.position = position;
 				rising = false;
 				gameObject.AddComponent("Rigidbody");
 				rigidbody.constraints = RigidbodyConstraints.FreezeRotation;
