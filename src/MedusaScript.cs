@@ -85,14 +85,14 @@ public class MedusaScript : MonoBehaviour {
 					retreating -= Time.deltaTime;
 				}
 				
-				Vector3 temp = tempSpeed * transform.forward;
-				Vector3 tempVector3 = rigidbody.velocity;
-				tempVector3.x = temp.x;
+				Vector3 relativeVelocity = tempSpeed * transform.forward;
+				Vector3 velocity = rigidbody.velocity;
+				velocity.x = relativeVelocity.x;
 				// Horizontal speed is replaced but vertical velocity is kept, so gravity still
 				// works.
-				tempVector3.y = rigidbody.velocity.y + temp.y;
-				tempVector3.z = temp.z;
-				rigidbody.velocity = tempVector3;
+				velocity.y = rigidbody.velocity.y + relativeVelocity.y;
+				velocity.z = relativeVelocity.z;
+				rigidbody.velocity = velocity;
 				
 				RaycastHit hit = new RaycastHit();
 				// Her gaze works only when the lights are on (red channel not 0.1), the player is
@@ -102,8 +102,8 @@ public class MedusaScript : MonoBehaviour {
 						hit.collider.gameObject.name == "Player" && 
 						billboard.renderer.isVisible)
                 {
-					GameObject temp3 = GameObject.Find("SwordHand");
-					if (temp3 != null && ((string)temp3.GetComponent<InventoryScript>().GetCurrentInventoryItem() == "mirror"))
+					GameObject swordHand = GameObject.Find("SwordHand");
+					if (swordHand != null && ((string)swordHand.GetComponent<InventoryScript>().GetCurrentInventoryItem() == "mirror"))
 						ApplyDamage(9999);
 					else
 					{
@@ -116,8 +116,7 @@ public class MedusaScript : MonoBehaviour {
 				
 				shootTime -= Time.deltaTime;
 				if (shootTime <= 0) {
-					GameObject bullFire;
-					bullFire = (GameObject)Instantiate(
+					GameObject bullFire = (GameObject)Instantiate(
 						snakeProjectile, 
 						new Vector3(transform.position.x, transform.position.y, transform.position.z), 
 						transform.rotation
