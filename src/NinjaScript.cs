@@ -34,8 +34,7 @@ public class NinjaScript : MonoBehaviour {
 	// Update is called once per frame
 	public virtual void Update () 
 	{
-		FPSWalker fpsWalker;
-		fpsWalker = (FPSWalker) playerObject.GetComponent(typeof(FPSWalker));
+		FPSWalker fpsWalker = (FPSWalker) playerObject.GetComponent(typeof(FPSWalker));
 		if (!fpsWalker.IsTimeStopped())
 			MainCycle();
 		else if (activated)
@@ -60,12 +59,11 @@ public class NinjaScript : MonoBehaviour {
 			else if (billboard.renderer.enabled)
 				billboard.renderer.enabled = false;
 			
-			float tempSpeed = speed;
 			Vector3 playerPoint = playerObject.transform.position;
 			playerPoint.y = transform.position.y;
 			transform.LookAt(playerPoint);
 			
-			rigidbody.velocity = tempSpeed * transform.forward;
+			rigidbody.velocity = speed * transform.forward;
 		}
 		else
 		{
