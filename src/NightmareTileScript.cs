@@ -19,13 +19,11 @@ public class NightmareTileScript : MonoBehaviour {
 		if (!toggle)
 		{
 			toggle = true;
-			int index1;
-			int index2;
-			index1 = Random.Range(0, 5);
-			index2 = Random.Range(0, 4);
+			int nightmareIndex = Random.Range(0, 5);
+			int soundIndex = Random.Range(0, 4);
 			
-			player.SendMessageUpwards("ShowNightmare", nightmares[index1]);
-			player.SendMessageUpwards("PlaySound", sounds[index2]);
+			player.SendMessageUpwards("ShowNightmare", nightmares[nightmareIndex]);
+			player.SendMessageUpwards("PlaySound", sounds[soundIndex]);
 		}
 	}
 }
