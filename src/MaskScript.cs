@@ -77,14 +77,13 @@ public class MaskScript : MonoBehaviour {
 	
 	public virtual void TransportPlayer()
 	{	
-		Vector3 temp;
-		temp = playerObject.transform.position;
-		temp.x = transportX;
-		playerObject.transform.position = temp;
+		Vector3 position = playerObject.transform.position;
+		position.x = transportX;
+		playerObject.transform.position = position;
 		
-		temp = playerObject.transform.position;
-		temp.z = transportZ;
-		playerObject.transform.position = temp;
+		position = playerObject.transform.position;
+		position.z = transportZ;
+		playerObject.transform.position = position;
 		
 		// A negative transportR keeps the player's heading; otherwise it sets the yaw and levels
 		// the camera pitch.
