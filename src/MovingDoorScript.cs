@@ -65,17 +65,14 @@ public class MovingDoorScript : MonoBehaviour {
 					transform.position = startPosition;
 			}
 		}
-		else
+		else if (!timeStopped && transform.position != endPosition)
 		{
-			if (!timeStopped && transform.position != endPosition)
-			{
-				transform.position += (-1) * speed * direction * Time.deltaTime; 
-				
-				// Correction to position
-				moveVector = transform.position - endPosition;
-				if (moveVector.sqrMagnitude < 0.01f)
-					transform.position = endPosition;
-			}
+			transform.position += (-1) * speed * direction * Time.deltaTime; 
+			
+			// Correction to position
+			moveVector = transform.position - endPosition;
+			if (moveVector.sqrMagnitude < 0.01f)
+				transform.position = endPosition;
 		}
 	}
 }

@@ -62,10 +62,8 @@ public class ProjectileScript : MonoBehaviour {
 			// orbiting.
 			if (difference.sqrMagnitude < tooClose * tooClose)
 				seeker = false;
-		} else {
-			if (rigidbody.velocity == Vector3.zero) {
-				rigidbody.velocity = transform.forward * speed;
-			}
+		} else if (rigidbody.velocity == Vector3.zero) {
+			rigidbody.velocity = transform.forward * speed;
 		}
 		ttl -= Time.deltaTime;
 		

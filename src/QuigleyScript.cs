@@ -40,17 +40,15 @@ public class QuigleyScript : MonoBehaviour {
 			if (difference.sqrMagnitude >= (minDistance + 2) * (minDistance + 2)) {
 				charging = false;
 			}
-		} else {
-			if (triggered) {
-				transform.LookAt(playerDirection);
-				if (difference.sqrMagnitude < minDistance * minDistance) {
-					charging = true;
-				}
-			} else {
-				// Before Signal it stands still, and since LookAt happens only while triggered it
-				// does not turn either.
-				speedProxy = 0;
+		} else if (triggered) {
+			transform.LookAt(playerDirection);
+			if (difference.sqrMagnitude < minDistance * minDistance) {
+				charging = true;
 			}
+		} else {
+			// Before Signal it stands still, and since LookAt happens only while triggered it
+			// does not turn either.
+			speedProxy = 0;
 		}
 		// Velocity is replaced entirely, so this body ignores gravity-driven vertical motion.
 		rigidbody.velocity = transform.forward * speedProxy;
