@@ -79,7 +79,6 @@ public class BumperScript : MonoBehaviour {
 		}	
 		
 		//stay facing forward randomly
-		
 		// The public wanderTime is used as the countdown itself, and the private wander keeps the
 		// period taken from it in Start.
 		wanderTime -= Time.deltaTime;
