@@ -52,7 +52,6 @@ public class SeaMonsterScript : MonoBehaviour
 	public virtual void Update ()
 	{
 		float tSpeed = speed;
-		Vector3 tForward = new Vector3();
 		float sightDistance= maxDistance * maxDistance;
 		// Sight is measured from the water object, not from the monster itself, and uses local
 		// positions.
@@ -65,10 +64,9 @@ public class SeaMonsterScript : MonoBehaviour
 			transform.LookAt(lookAt);
 			tSpeed = attackSpeed;
 			if (rising == true) {
-				var temp3 = transform.position.y + Time.deltaTime;
-				var temp4 = transform.position;
-				temp4.y = temp3;
-				transform.position = temp4;
+				var position = transform.position;
+				position.y += Time.deltaTime;
+				transform.position = position;
 			}
 			// Within range of the tree it gives up the attack and turns back.
 			if (inTreeRange == true) {
@@ -90,16 +88,13 @@ public class SeaMonsterScript : MonoBehaviour
 			}
 			// Writes saved x and z into the rotation quaternion's raw components, not Euler
 			// angles.
-			var temp5 = fixedXRotation;
-			var temp6 = transform.rotation;
-			temp6.x = temp5;
-			transform.rotation = temp6;
-			var temp7 = fixedZRotation;
-			var temp8 = transform.rotation;
-			temp8.z = temp7;
-			transform.rotation = temp8;
+			var rotation = transform.rotation;
+			rotation.x = fixedXRotation;
+			transform.rotation = rotation;
+			rotation = transform.rotation;
+			rotation.z = fixedZRotation;
+			transform.rotation = rotation;
 		}
-		tForward = transform.forward;
 		wanderTime -= Time.deltaTime;
 		// Every wanderTime seconds, when not attacking, picks a random heading but keeps the saved
 		// x and z quaternion components.
@@ -109,14 +104,12 @@ public class SeaMonsterScript : MonoBehaviour
 				fixedXRotation = transform.rotation.x;
 				fixedZRotation = transform.rotation.z;
 				transform.rotation = UnityEngine.Random.rotation;
-				var temp9 = fixedXRotation;
-				var temp10 = transform.rotation;
-				temp10.x = temp9;
-				transform.rotation = temp10;
-				var temp11 = fixedZRotation;
-				var temp12 = transform.rotation;
-				temp12.z = temp11;
-				transform.rotation = temp12;
+				var rotation = transform.rotation;
+				rotation.x = fixedXRotation;
+				transform.rotation = rotation;
+				rotation = transform.rotation;
+				rotation.z = fixedZRotation;
+				transform.rotation = rotation;
 			}
 		}
 		// Roar repeats every roarTime seconds while attacking, but not during the rise.
@@ -132,10 +125,9 @@ public class SeaMonsterScript : MonoBehaviour
 		// On passing topY the monster is clamped; the first time after rising it roars and the
 		// roar timer restarts.
 		if (transform.position.y > topY) {
-			var temp13 = topY;
-			var temp14 = transform.position;
-			temp14.y = temp13;
-			transform.position = temp14;
+			var position = transform.position;
+			position.y = topY;
+			transform.position = position;
 			if (rising) {
 				rising = false;
 				roarTime = roar;
