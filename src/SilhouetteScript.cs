@@ -15,10 +15,9 @@ public class SilhouetteScript : MonoBehaviour
 	public virtual void Start ()
 	{
 		playerObject = GameObject.Find("Player");
-		var temp12 = alphaFadeValue;
-		var temp13 = renderer.material.color;
-		temp13.a = temp12;
-		renderer.material.color = temp13;
+		var color = renderer.material.color;
+		color.a = alphaFadeValue;
+		renderer.material.color = color;
 	}
 	
 	public virtual void Update ()
@@ -31,10 +30,9 @@ public class SilhouetteScript : MonoBehaviour
 		}
 		// Distance is only rechecked once a fade has finished.
 		if (fadeIn || fadeOut) {
-			var temp14 = alphaFadeValue;
-			var temp15 = renderer.material.color;
-			temp15.a = temp14;
-			renderer.material.color = temp15;
+			var color = renderer.material.color;
+			color.a = alphaFadeValue;
+			renderer.material.color = color;
 		} else {
 			Vector3 tDirection = playerObject.transform.position - transform.position;
 			// Beyond maxDistance a fully visible silhouette fades out; within it a fully hidden

@@ -21,24 +21,20 @@ public class TeleporterScript : MonoBehaviour
 	{
 		GameObject player = GameObject.Find("Player");
 		// Each axis is written separately; all three always overwrite the player position.
-		var temp21 = teleportX;
-		var temp22 = player.transform.position;
-		temp22.x = temp21;
-		player.transform.position = temp22;
-		var temp23 = teleportY;
-		var temp24 = player.transform.position;
-		temp24.y = temp23;
-		player.transform.position = temp24;
-		var temp25 = teleportZ;
-		var temp26 = player.transform.position;
-		temp26.z = temp25;
-		player.transform.position = temp26;
+		var position = player.transform.position;
+		position.x = teleportX;
+		player.transform.position = position;
+		position = player.transform.position;
+		position.y = teleportY;
+		player.transform.position = position;
+		position = player.transform.position;
+		position.z = teleportZ;
+		player.transform.position = position;
 		// A negative rotationY leaves facing unchanged; otherwise it sets the yaw in degrees.
 		if (rotationY >= 0) {
-			var temp27 = rotationY;
-			var temp28 = player.transform.rotation.eulerAngles;
-			temp28.y = temp27;
-			player.transform.rotation = Quaternion.Euler(temp28);
+			var eulerAngles = player.transform.rotation.eulerAngles;
+			eulerAngles.y = rotationY;
+			player.transform.rotation = Quaternion.Euler(eulerAngles);
 		}
 	}
 }
