@@ -34,7 +34,6 @@ public class SnakeScript : MonoBehaviour
 	public virtual void mainCycle ()
 	{
 		float tSpeed= attackSpeed;
-		Vector3 tForward= new Vector3();
 		Vector3 tDirection= playerObject.transform.localPosition - transform.localPosition;
 		float tMinDistance= minDistance * minDistance;
 		// Stops turning once within minDistance, so it glides past instead of circling the player.
@@ -47,20 +46,17 @@ public class SnakeScript : MonoBehaviour
 		// Compared against the squared distance, so minDistance 5 means within 25 squared units.
 		if (tDirection.sqrMagnitude < tMinDistance) gliding = true; else gliding = false;
 		Vector3 tVelocity= tSpeed * transform.forward;
-		var temp3 = tVelocity.x;
-		var temp4 = rigidbody.velocity;
-		temp4.x = temp3;
-		rigidbody.velocity = temp4;
+		var velocity = rigidbody.velocity;
+		velocity.x = tVelocity.x;
+		rigidbody.velocity = velocity;
 		// Horizontal velocity is replaced each frame while vertical keeps gravity plus any forward
 		// y component.
-		var temp5 = (rigidbody.velocity.y + tVelocity.y);
-		var temp6 = rigidbody.velocity;
-		temp6.y = temp5;
-		rigidbody.velocity = temp6;
-		var temp7 = tVelocity.z;
-		var temp8 = rigidbody.velocity;
-		temp8.z = temp7;
-		rigidbody.velocity = temp8;
+		velocity = rigidbody.velocity;
+		velocity.y += tVelocity.y;
+		rigidbody.velocity = velocity;
+		velocity = rigidbody.velocity;
+		velocity.z = tVelocity.z;
+		rigidbody.velocity = velocity;
 	}
 	
 	public virtual void SetSpeed ( float  speed  )

@@ -24,18 +24,16 @@ public class TeethScript : MonoBehaviour
 			// Pushes the player two units back along the travel axis, opposite the current sign of
 			// speed; y does nothing.
 			if (direction == "x") {
-				var temp17 = transform.position.x - Mathf.Sign(speed) * 2;
-				var temp18 = collision.transform.position;
-				temp18.x = temp17;
-				collision.transform.position = temp18;
+				var position = collision.transform.position;
+				position.x = transform.position.x - Mathf.Sign(speed) * 2;
+				collision.transform.position = position;
 			}
 			if (direction == "y") {
 			}
 			if (direction == "z") {
-				var temp19 = transform.position.z - Mathf.Sign(speed) * 2;
-				var temp20 = collision.transform.position;
-				temp20.z = temp19;
-				collision.transform.position = temp20;
+				var position = collision.transform.position;
+				position.z = transform.position.z - Mathf.Sign(speed) * 2;
+				collision.transform.position = position;
 			}
 		}
 	}
@@ -62,7 +60,6 @@ public class TeethScript : MonoBehaviour
 		} else {
 			float tMaxDistance = maxDistance * maxDistance;
 			Vector3 tDirection = playerObject.transform.localPosition - transform.localPosition;
-			Vector3 tForward = transform.TransformDirection(Vector3.forward);
 			float tAngle = Vector3.Angle(transform.forward, tDirection);
 			bool tPOVCheck = Mathf.Abs(tAngle) < povAngle;
 			bool tDistanceCheck = tDirection.sqrMagnitude < tMaxDistance;
