@@ -23,12 +23,10 @@ public class TileScript : MonoBehaviour
 	{
 		if (toggle == false) {
 			toggle = true;
-			GameObject holder;
 			Vector3 position = transform.position;
 			position.y =  transform.position.y - (transform.localScale.y - 0.01f);
 			transform.position = position;
-			holder = GameObject.Find("Tiledoor");
-			holder.SendMessage("TilePress");
+			GameObject.Find("Tiledoor").SendMessage("TilePress");
 		}
 	}
 }

@@ -20,9 +20,7 @@ public class WoodenGearScript : MonoBehaviour
 	/// </summary>
 	public virtual void Stuck ()
 	{
-		GameObject temp;
-		temp = GameObject.Find("CrushCeiling");
-		temp.SendMessage("Stuck");
+		GameObject.Find("CrushCeiling").SendMessage("Stuck");
 		foreach (GameObject d in doors)
 		{
 			if (d != null) {
