@@ -54,8 +54,6 @@ public class ToadScript : MonoBehaviour
 	public virtual void mainCycle ()
 	{
 		float spd = speed;
-		Vector3 FWD;
-		FWD = transform.forward;
 		// The countdown runs only while positive and is reset only on collision, so the toad
 		// lunges once per landing.
 		if (lungeTime > 0) {

@@ -36,18 +36,13 @@ public class TyrannosaurScript : MonoBehaviour
 	public virtual void Update ()
 	{
 		float spd = speed;
-		Vector3 FWD;
-		FWD = new Vector3();
 		
 		if (attacking == true) {
-			Vector3 playerObjectAdjYPosition;
-
-			playerObjectAdjYPosition = playerObject.transform.position;
+			Vector3 playerObjectAdjYPosition = playerObject.transform.position;
 			playerObjectAdjYPosition.y = transform.position.y;
 			transform.LookAt(playerObjectAdjYPosition);
 			spd = attackSpeed;
-			Vector3 posDiff;
-			posDiff = playerObject.transform.localPosition - transform.localPosition;
+			Vector3 posDiff = playerObject.transform.localPosition - transform.localPosition;
 			// Compares against (2*maxDistance) squared, so the chase is dropped beyond twice
 			// maxDistance. Example: 100 gives 200 units.
 			if (posDiff.sqrMagnitude > ( 2 * maxDistance * 2 * maxDistance)) {
@@ -55,24 +50,16 @@ public class TyrannosaurScript : MonoBehaviour
 			}
 		}
 		else {
-			float pdistsqr;
-			pdistsqr = maxDistance*maxDistance;
-			Vector3 diffPos;
-			diffPos = playerObject.transform.localPosition - transform.localPosition;
-			Vector3 fwd;
-			fwd = transform.TransformDirection(Vector3.forward);
-			float angle;
-			angle = Vector3.Angle(transform.forward, diffPos);
-			bool inFOV;
-			inFOV = Mathf.Abs(angle) < povAngle;
-			bool inRange;
-			inRange = diffPos.sqrMagnitude < pdistsqr;
+			float pdistsqr = maxDistance*maxDistance;
+			Vector3 diffPos = playerObject.transform.localPosition - transform.localPosition;
+			float angle = Vector3.Angle(transform.forward, diffPos);
+			bool inFOV = Mathf.Abs(angle) < povAngle;
+			bool inRange = diffPos.sqrMagnitude < pdistsqr;
 			// Spotting needs all three: angle under povAngle, within maxDistance, and the ray's
 			// first hit being the player.
 			if (inFOV == true) {
 				if (inRange == true) {
-					RaycastHit hit;
-					hit = new RaycastHit();
+					RaycastHit hit = new RaycastHit();
 					
 					if (Physics.Raycast(transform.position, diffPos, out hit, maxDistance)) {
 						if (hit.collider.gameObject == playerObject) {

@@ -60,17 +60,12 @@ public class UFOScript : MonoBehaviour
 	public virtual void MainCycle ()
 	{
 		float spd = speed;
-		Vector3 FWD;
-		FWD = new Vector3();
 		var dist = playerObject.transform.localPosition - transform.localPosition;
 		
 		if (attacking == true) {
-			float mindstsqr;
-			mindstsqr = minDistance * minDistance;
-			bool mindist;
-			mindist = dist.sqrMagnitude < mindstsqr;
-			Vector3 playerPos;
-			playerPos = playerObject.transform.position;
+			float mindstsqr = minDistance * minDistance;
+			bool mindist = dist.sqrMagnitude < mindstsqr;
+			Vector3 playerPos = playerObject.transform.position;
 			playerPos.y = transform.position.y;
 			transform.LookAt(playerPos);
 			// Past minDistance it chases at attackSpeed, inside minDistance-1 it backs off at
@@ -93,15 +88,12 @@ public class UFOScript : MonoBehaviour
 			}
 		}
 		else {
-			float pdistsqr;
-			pdistsqr = maxDistance*maxDistance;
+			float pdistsqr = maxDistance*maxDistance;
 			// Detection checks distance only, with no sight test.
 			if (dist.sqrMagnitude < pdistsqr) {
 				attacking = true;
 			}
 		}
-		
-		FWD = transform.forward;
 		
 		wanderTime -= Time.deltaTime;
 		if (wanderTime <= 0) {
@@ -125,14 +117,12 @@ public class UFOScript : MonoBehaviour
 		// restarts.
 		if (dist.sqrMagnitude < range * range) {
 			shootTime -= Time.deltaTime;
-			RaycastHit hit;
-			hit = new RaycastHit();
+			RaycastHit hit = new RaycastHit();
 			if ((shootTime <= 0) && (Physics.Raycast(transform.position, dist, out hit, maxDistance))) { 
 				if (hit.collider.gameObject == playerObject) {
-					GameObject temp;
-					temp = (GameObject) Instantiate(projectile, new Vector3((transform.position.x), (transform.position.y), (transform.position.z)), transform.rotation);
+					GameObject clone = (GameObject) Instantiate(projectile, new Vector3((transform.position.x), (transform.position.y), (transform.position.z)), transform.rotation);
 					// Keeps the projectile from colliding with the saucer that fired it.
-					Physics.IgnoreCollision(temp.collider, collider);
+					Physics.IgnoreCollision(clone.collider, collider);
 					repeatTimes--;
 					if (repeatTimes <= 0 ) {
 						shootTime = shoot;
