@@ -13,7 +13,7 @@ public class WanderAINoAttackScript : MonoBehaviour
 	
 	public virtual void Start ()
 	{
-		charCont = (transform.GetComponent<CharacterController>() as CharacterController);
+		charCont = transform.GetComponent<CharacterController>();
 		wander = wanderTime;
 		// Zero makes the first turn happen on the first frame.
 		wanderTime = 0;
@@ -36,9 +36,7 @@ public class WanderAINoAttackScript : MonoBehaviour
 	public virtual void Update ()
 	{
 		float spd = speed;
-		Vector3 FWD;
-		FWD = new Vector3();
-		FWD = transform.forward;
+		Vector3 FWD = transform.forward;
 		
 		wanderTime -= Time.deltaTime;
 		if (wanderTime <= 0) {

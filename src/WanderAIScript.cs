@@ -19,7 +19,7 @@ public class WanderAIScript : MonoBehaviour
 	public virtual void Start ()
 	{
 		playerObject = GameObject.Find("Player");
-		charCont = (transform.GetComponent<CharacterController>() as CharacterController);
+		charCont = transform.GetComponent<CharacterController>();
 		wander = wanderTime;
 	}
 	
@@ -50,26 +50,22 @@ public class WanderAIScript : MonoBehaviour
 				// position (normalized position scaled by terrain size, plus terrain origin). The
 				// rest are kept.
 				var toggle = false;
-				TerrainData targetTerrainData;
-				targetTerrainData = Terrain.activeTerrain.terrainData;
-				UnityScript.Lang.Array tempArray;
-				tempArray = new UnityScript.Lang.Array();
+				TerrainData targetTerrainData = Terrain.activeTerrain.terrainData;
+				UnityScript.Lang.Array keptTrees = new UnityScript.Lang.Array();
 				for (int t = 0; t < targetTerrainData.treeInstances.Length; t++)
 				{
-					float dist;
-					dist = Vector3.Distance(Vector3.Scale(targetTerrainData.treeInstances[t].position, targetTerrainData.size) + Terrain.activeTerrain.transform.position, transform.position);
+					float dist = Vector3.Distance(Vector3.Scale(targetTerrainData.treeInstances[t].position, targetTerrainData.size) + Terrain.activeTerrain.transform.position, transform.position);
 					if (dist < 4.0f) {
 						Instantiate(burningTree, Vector3.Scale(targetTerrainData.treeInstances[t].position, targetTerrainData.size) + Terrain.activeTerrain.transform.position, Quaternion.identity);
 						toggle = true;
 					}
 					else
-						tempArray.push(targetTerrainData.treeInstances[t]);
+						keptTrees.push(targetTerrainData.treeInstances[t]);
 				}
 				if (toggle) {
-					targetTerrainData.treeInstances = (TreeInstance[]) tempArray.ToBuiltin(typeof(TreeInstance));
-					float[,] heights;
+					targetTerrainData.treeInstances = (TreeInstance[]) keptTrees.ToBuiltin(typeof(TreeInstance));
 					// An empty height read and write runs only after the tree list has changed.
-					heights = targetTerrainData.GetHeights(0, 0, 0, 0);
+					float[,] heights = targetTerrainData.GetHeights(0, 0, 0, 0);
 					targetTerrainData.SetHeights(0, 0, heights);
 				}
 			}
@@ -79,27 +75,22 @@ public class WanderAIScript : MonoBehaviour
 	public virtual void Update ()
 	{
 		float spd = speed;
-		Vector3 FWD;
-		FWD = new Vector3();
 		
 		if (attacking == true) {
-			Vector3 playerPos;
-			playerPos = playerObject.transform.position;
+			Vector3 playerPos = playerObject.transform.position;
 			// Looks at the full player position, including height.
 			transform.LookAt(playerPos);
 			spd = attackSpeed;
 		}
 		else {
-			float pdistsqr;
-			pdistsqr = maxDistance*maxDistance;
-			Vector3 diffPos;
-			diffPos = playerObject.transform.localPosition - transform.localPosition;
+			float pdistsqr = maxDistance*maxDistance;
+			Vector3 diffPos = playerObject.transform.localPosition - transform.localPosition;
 			if (diffPos.sqrMagnitude < pdistsqr) {
 				attacking = true;
 			}
 		}
 		
-		FWD = transform.forward;
+		Vector3 FWD = transform.forward;
 		
 		wanderTime -= Time.deltaTime;
 		if (wanderTime <= 0) {

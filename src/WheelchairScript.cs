@@ -20,8 +20,7 @@ public class WheelchairScript : MonoBehaviour
 	public virtual void Update ()
 	{
 		if (toggle == true) {
-			Vector3 currentPos;
-			currentPos = positions[posIndex];
+			Vector3 currentPos = positions[posIndex];
 			// The pull target is sent once per waypoint, not every frame.
 			if (justSetPull == false) {
 				playerObject.SendMessage("SetPullTowardVector", currentPos);
@@ -44,8 +43,7 @@ public class WheelchairScript : MonoBehaviour
 	/// </summary>
 	public virtual void TakeItem ()
 	{	
-		GameObject plane;
-		plane = transform.Find("Plane").gameObject;
+		GameObject plane = transform.Find("Plane").gameObject;
 		plane.renderer.enabled = false;
 		collider.enabled = false;
 		playerObject.SendMessage("Freeze");
