@@ -110,7 +110,6 @@ public class WormHeadScript : UnityEngine.MonoBehaviour
 		else
 		{
 			float seekSpeed = this.speed;
-			UnityEngine.Vector3 directionOfTravel = new UnityEngine.Vector3();
 			
             if (this.attacking)
                 seekSpeed = this.attackSpeed;
@@ -132,8 +131,6 @@ public class WormHeadScript : UnityEngine.MonoBehaviour
 			// Decrement if was hit (cannot decrement to less than zero)
 			else if (this.wasHit > 0)
 					this.wasHit--;
-			
-			directionOfTravel = this.transform.forward;
 			
 			// Countdown to attack
 			this.lungeTime -= UnityEngine.Time.deltaTime;

@@ -35,9 +35,8 @@ public class ZombieScript : UnityEngine.MonoBehaviour
 		topY = this.transform.position.y;
 		// Sinks the zombie by twice its vertical scale plus 0.1; with scale 1 it starts 2.1 units
 		// below its placed height.
-		float height = this.transform.position.y - (2 * this.transform.localScale.y + 0.1F);
 		UnityEngine.Vector3 newPosition = this.transform.position;
-		newPosition.y = height;
+		newPosition.y -= 2 * this.transform.localScale.y + 0.1F;
 		this.transform.position = newPosition;
 		
 		// Find player object (seek)
@@ -76,7 +75,6 @@ public class ZombieScript : UnityEngine.MonoBehaviour
 			// Notice that I allow time locking here; this is to prevent desync between rising
 			// and either attacking or walking
 	        float seekSpeed = this.speed;		// Constant speed!
-	        UnityEngine.Vector3 motion = new UnityEngine.Vector3();
 	
 	        UnityEngine.Vector3 destination = this.playerObject.transform.position;
 	        destination.y = this.transform.position.y;	// Fix height when seeking
@@ -115,17 +113,15 @@ public class ZombieScript : UnityEngine.MonoBehaviour
 		else if (this.rising == true)
 		{
 			// Going upwards (still inactive)
-			float newY = this.transform.position.y + this.riseSpeed;
 			UnityEngine.Vector3 newPosition = this.transform.position;
-			newPosition.y = newY;
+			newPosition.y += this.riseSpeed;
 			this.transform.position = newPosition;
 			// Overshoot above the start height is clamped back to topY before walking begins.
 			if (this.transform.position.y > this.topY)
 			{
 				// At surface
-				float finalY = this.topY;
 				UnityEngine.Vector3 finalPosition = this.transform.position;
-				finalPosition.y = finalY;
+				finalPosition.y = this.topY;
 				this.transform.position = finalPosition;
 				this.rising = false;
 				
